@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class EnergyExplosion : MonoBehaviour {
+	
+    public EnergyExplosion ()
+	{
+	}
+
+    public void killAfterAnim() {
+        gameObject.SetActive(false);
+    }
+}

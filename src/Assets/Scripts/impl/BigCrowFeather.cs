@@ -1,0 +1,47 @@
+using UnityEngine;
+
+public class BigCrowFeather : MonoBehaviour {
+    
+    Hero hero;
+    Vector2 direction;
+    float disappearTime = 4;
+
+    void OnEnable () {
+        GameObject heroGO = GameObject.FindWithTag("Hero");
+        hero = heroGO.GetComponent<Hero>();
+        throwFire();
+
+        Invoke("Delete", disappearTime);
+        GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+    }
+
+    public void throwFire() 
+    {
+        if(hero == null)
+        {
+            return;
+        }
+        GetComponent<Rigidbody2D>().isKinematic = false;
+
+        direction = (hero.transform.position - transform.position).normalized;
+        GetComponent<Rigidbody2D>().AddForce(direction * 50f);
+    }
+
+    public void Delete()
+    {
+        gameObject.SetActive(false);
+        CancelInvoke("Delete");
+    }
+
+    void OnTriggerEnter2D(Collider2D _col)
+    {
+        if (_col.gameObject.tag == "Hero")
+        {
+				hero.hitHero();
+                LifeManager.lifeMngr.decreaseLife();
+                GetComponent<Rigidbody2D>().velocity = Vector3.zero;
+            Delete();
+        }
+
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class EnemyColliderDetection : MonoBehaviour
+{
+
+
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+}

@@ -1,0 +1,77 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class ArrowPoolEffects : MonoBehaviour {
+	public static ArrowPoolEffects arrowPoolEffect;
+	public GameObject fireDrop;
+	public GameObject explotionIns;
+	public GameObject lightningIns;
+
+	public List<GameObject> effectList;
+
+	public int totalEffects = 5;
+
+	private void Awake() {
+		arrowPoolEffect = this;
+	}
+
+	// Use this for initialization
+	private void Start() {
+		effectList = new List<GameObject>();
+
+		if (WarcherGame.currentLevel == 1) {
+			WarcherGame.currentArrowId = WarcherGame.ARROW_DEFA;
+		}
+
+		fillList();
+	}
+
+	private void OnDestroy() {
+		arrowPoolEffect = null;
+	}
+
+	private void fillList() {
+		for (int i = 0; i < totalEffects; i++) {
+			GameObject effCases;
+
+			if (WarcherGame.currentArrowId == WarcherGame.ARROW_FIRE) {
+				effCases = Instantiate(fireDrop);
+			} else if (WarcherGame.currentArrowId == WarcherGame.ARROW_EXP) {
+				effCases = Instantiate(explotionIns);
+			} else if (WarcherGame.currentArrowId == WarcherGame.ARROW_LIGHT) {
+				effCases = Instantiate(lightningIns);
+			} else {
+				effCases = null;
+			}
+
+			if (effCases != null) {
+				effCases.SetActive(false);
+				effectList.Add(effCases);
+			}
+		}
+	}
+
+	private void clearList() {
+		effectList.Clear();
+	}
+
+	public void changeArrowType(int _arrowType) {
+		clearList();
+		WarcherGame.currentArrowId = _arrowType;
+		fillList();
+	}
+
+	public GameObject getPooledEffect() {
+		for (int i = 0; i < effectList.Count; i++) {
+			if (!effectList[i].activeInHierarchy) {
+				return effectList[i];
+			}
+		}
+
+		return null;
+	}
+
+	// Update is called once per frame
+	private void Update() {
+	}
+}

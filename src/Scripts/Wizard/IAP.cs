@@ -1,0 +1,5 @@
+using UnityEngine;
+using UnityEngine.Purchasing;
+
+public class IAP : MonoBehaviour {
+}
