@@ -35,10 +35,11 @@ public class iTween : MonoBehaviour
 	public static void ValueTo(GameObject target, Hashtable args) { Launch(target, "value", args); }
 	public static void AudioTo(GameObject target, Hashtable args) { Launch(target, "audio", args); }
 
-	// Meant to be called every frame: eases the position toward the target (SmoothDamp over the given time).
+	// Meant to be called every frame: eases the position toward the target (SmoothDamp over 5% of the time, as iTween).
 	public static void MoveUpdate(GameObject target, Vector3 position, float time)
 	{
 		Vector3 p = target.transform.position;
+		time *= 0.05f;
 		target.transform.position = new Vector3(damp(p.x, position.x, time), damp(p.y, position.y, time), damp(p.z, position.z, time));
 	}
 

@@ -138,6 +138,7 @@ namespace UnityEngine {
 
 		// Activity changed: Awake the first time active, OnEnable/OnDisable as components go live or not.
 		internal static void Refresh(GameObject g, bool deep = true){
+			if ((object)g == null) return;
 			if (defer > 0) { deferred.Add(g); return; }
 			Sync(g, deep);
 		}
@@ -204,12 +205,12 @@ namespace UnityEngine {
 			if (mi != null) Call(m, mi, arg);
 		}
 
-		// the most derived method of that name with at most one parameter, public or not
+		// the most derived method of that name with at most one parameter (fewest first), public or not
 		internal static MethodInfo Method(Type t, string name){
 			if (cache.TryGetValue((t, name), out MethodInfo mi)) return mi;
 			for (Type x = t; mi == null && x != null && x != typeof(MonoBehaviour); x = x.BaseType)
 				foreach (MethodInfo m in x.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (m.Name == name && m.GetParameters().Length <= 1) { mi = m; break; }
+					if (m.Name == name && m.GetParameters().Length <= (mi == null ? 1 : 0)) mi = m;
 			return cache[(t, name)] = mi;
 		}
 

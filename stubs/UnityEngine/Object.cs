@@ -62,7 +62,7 @@ namespace UnityEngine {
 		static void CopyFields(Component s, Component d, Dictionary<object, object> map){
 			for (Type t = s.GetType(); t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if (f.IsInitOnly || f.IsNotSerialized) continue;
+					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
 					object v = f.GetValue(s);
 					if (v == null || v is string || v.GetType().IsValueType || v is Object) v = Map(v, map);
 					else if (v is Array a && a.Rank == 1) {

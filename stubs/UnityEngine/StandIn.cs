@@ -42,7 +42,7 @@ namespace UnityEngine {
 			for (Type t = c.GetType(); t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 					Type ft = f.FieldType;
-					if (f.IsInitOnly || f.IsNotSerialized || !typeof(Object).IsAssignableFrom(ft) || f.GetValue(c) as Object != null) continue;
+					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || !typeof(Object).IsAssignableFrom(ft) || f.GetValue(c) as Object != null) continue;
 					if (!f.IsPublic && !Array.Exists(f.GetCustomAttributes(false), a => a.GetType().Name == "SerializeField")) continue;
 					object v = null;
 					if (ft == typeof(GameObject)) v = Child(c, f.Name);
