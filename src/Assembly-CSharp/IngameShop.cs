@@ -507,7 +507,7 @@ public class IngameShop : MonoBehaviour {
 		string itemString = titleText;
 		//A+ Spell
 		if (itemString.Equals ("ItemA1_Name")) {//1
-			WarcherGame.currentSpellId = WarcherGame.ARROW_BIG1;
+			WarcherGame.currentSpellId = WarcherGame.SPELL_BIG;
 			currentUpgradeLevel_1 = 2;
 		} else if (itemString.Equals ("ItemA2_Name")) {//2
 			WarcherGame.currentSpellId = WarcherGame.SPELL_WAVE;

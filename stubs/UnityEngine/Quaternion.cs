@@ -3,9 +3,8 @@ using System;
 
 namespace UnityEngine {
 	public struct Quaternion {
-		public float x, y, z, w;
-		public Quaternion(float x, float y, float z, float w){ this.x = x; this.y = y; this.z = z; this.w = w; }
-		public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
+		float x, y, z, w;
+		Quaternion(float x, float y, float z, float w){ this.x = x; this.y = y; this.z = z; this.w = w; }
 
 		public static Quaternion Euler(float x, float y, float z){
 			double k = Math.PI / 360;
@@ -14,7 +13,6 @@ namespace UnityEngine {
 			Quaternion qz = new Quaternion(0, 0, (float)Math.Sin(z * k), (float)Math.Cos(z * k));
 			return qy * qx * qz;
 		}
-		public static Quaternion Euler(Vector3 e){ return Euler(e.x, e.y, e.z); }
 
 		public Vector3 eulerAngles { get {
 			double sx = Math.Clamp(2.0 * (w * x - y * z), -1, 1), ex, ey, ez;

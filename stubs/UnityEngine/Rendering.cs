@@ -94,5 +94,6 @@ namespace UnityEngine {
 		internal bool playing;
 		public void Play(){ playing = true; }
 		public void Stop(){ playing = false; }
+		public float emissionRate;
 	}
 }

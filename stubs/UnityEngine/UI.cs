@@ -30,7 +30,11 @@ namespace UnityEngine.UI {
 	public class Button : Selectable {}
 
 	public class Toggle : Selectable {
-		public bool isOn { get; set; }
+		bool on;
+		// as in Unity, a change of isOn (a tap or the scripts) calls the listeners the scene wired
+		public ToggleEvent onValueChanged = new ToggleEvent ();
+		public bool isOn { get { return on; } set { if (on == value) return; on = value; onValueChanged.Invoke (value); } }
+		public class ToggleEvent : UnityEngine.Events.UnityEvent<bool> {}
 	}
 
 	public class Slider : Selectable {

@@ -22,9 +22,6 @@ namespace UnityEngine {
 		public Vector3(float x, float y, float z){ this.x = x; this.y = y; this.z = z; }
 		public Vector3(float x, float y){ this.x = x; this.y = y; z = 0; }
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
-		internal static Vector3 one { get { return new Vector3(1, 1, 1); } }
-		internal static Vector3 right { get { return new Vector3(1, 0, 0); } }
-		internal static Vector3 up { get { return new Vector3(0, 1, 0); } }
 		internal float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
 		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this * (1 / m) : zero; } }
 		internal static float Dot(Vector3 a, Vector3 b){ return a.x * b.x + a.y * b.y + a.z * b.z; }

@@ -5,7 +5,7 @@ public static class GameExtensions {
 
 	// Top of a menu stack.
 	public static T Last<T>(this List<T> _list){
-		return _list[_list.Count - 1];
+		return _list.Count > 0 ? _list[_list.Count - 1] : default(T);
 	}
 
 	// Removes and returns the top of a menu stack.
@@ -29,6 +29,6 @@ public static class GameExtensions {
 	}
 
 	public static void SetEmissionRate(this ParticleSystem _particles, float _rate){
-		//TODO stand-in
+		_particles.emissionRate = _rate;
 	}
 }

@@ -66,6 +66,7 @@ public class CodeRedeemer : MonoBehaviour
     {
         if (codeTextLabel.text == string.Empty)
         {
+            invalidCode();
         }
         else
         {
@@ -122,6 +123,7 @@ public class CodeRedeemer : MonoBehaviour
             invalidCode();
             return;
         }
+        if (int.Parse(cDatePart[2]) < int.Parse(datePart[2])) { giveReward(_item); return; }
         if (int.Parse(cDatePart[1]) > int.Parse(datePart[1]))
         {
             invalidCode();
@@ -147,7 +149,7 @@ public class CodeRedeemer : MonoBehaviour
 
     public string getCurrentDate()
     {
-        string date = System.DateTime.Now.ToString("MM/dd/yyyy");
+        string date = System.DateTime.Now.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
         return date;
     }
 
