@@ -19,7 +19,7 @@ public static partial class Scenes {
 	static GameObject[] lvHeroes;
 	static DialogManager lvDialog;
 
-	public static readonly Vector3 HERO_POS = new Vector3 (-5.2f, 2.2f, -2f);
+	static readonly Vector3 HERO_POS = new Vector3 (-5.2f, 2.2f, -2f);
 
 	static partial void Level(){
 		LevelManagers ();
@@ -28,6 +28,7 @@ public static partial class Scenes {
 		LevelCoronya ();
 		LevelHeroes ();
 		LevelEnemies ();
+		LevelFlow ();
 		LevelMore ();
 		foreach (MonoBehaviour m in StandIn.All<MonoBehaviour> (true)) Own (m);
 		LevelLinks ();
@@ -111,7 +112,6 @@ public static partial class Scenes {
 		Add<TestConfigLoader> ("TestConfigLoader");
 		Add<LocalizationManager> ("LocalizationManager");
 		Add<SoundEffects> ("SoundEffects");
-		Add<MusicManager> ("MusicManager");
 		Achievements ();
 		Add<AdvertisementManager> ("AdvertisementManager");
 		Add<LevelManager> ("LevelManager");
@@ -179,12 +179,24 @@ public static partial class Scenes {
 		Kids<Text> (pm, pm.gameOverText.transform, "gameOverTitle gameOverDesc");
 		Kids<Text> (li, pm.resultScr.transform, "finalScore score goldEarned ssCasted enemiesStoped soulsCaught earned");
 		Kids<Text> (li, pm.pauseMenu.transform, "pauseTitle continueBttn retryBttn mainMenuBttn settingsBttn");
-		Kids<Text> (li, pm.SettingsCanvas.transform, "settingsTitle musicTitle sfxTitle tutoTitle scrBttnTitle scrBttnT langTitle langBttn backtBttn musicTextToggle sfxTextToggle tutoTextToggle");
+		Kids<Text> (li, pm.SettingsCanvas.transform, "settingsTitle musicTitle sfxTitle tutoTitle scrBttnTitle langTitle backtBttn");
 		Kids<Text> (li, pm.leavePopupCanvas.transform, "leaveDesc yesBttn noBttn");
 		Kids<Text> (li, pm.gameOverButtons.transform, "retryBttnGO mmBttn");
 		SettingsWarcher sw = Add<SettingsWarcher> ("SettingsWarcher", pm.SettingsCanvas.transform);
 		Kids<Toggle> (sw, sw.transform, "musicT sfxT tutorialT scrBttnT");
 		Kids<Text> (sw, sw.transform, "musicText sfxText tutoText scrBttnText langBttn");
+		li.langBttn = sw.langBttn;
+		li.musicTextToggle = sw.musicText;
+		li.sfxTextToggle = sw.sfxText;
+		li.tutoTextToggle = sw.tutoText;
+		li.scrBttnT = sw.scrBttnText;
+		Listen (sw.musicT, "SettingsWarcher.musicToggle", sw.musicToggle);
+		Listen (sw.sfxT, "SettingsWarcher.sfxToggle", sw.sfxToggle);
+		Listen (sw.tutorialT, "SettingsWarcher.activateTutorial", sw.activateTutorial);
+		Listen (sw.scrBttnT, "SettingsWarcher.screenButtonsToggle", sw.screenButtonsToggle);
+		MusicManager mm = Add<MusicManager> ("MusicManager");
+		mm.musicT = sw.musicT;
+		mm.sfxT = sw.sfxT;
 		PauseBtn pb = Add<PauseBtn> ("PauseBtn");
 		Add<GUITexture> ("guiPause", pb.transform).pixelInset = new Rect (0, 0, 64, 64);
 		BossRushTime br = Add<BossRushTime> ("BossRushTime", lvHud);
@@ -342,7 +354,6 @@ public static partial class Scenes {
 	}
 
 	static void LvArcher(GameObject a){
-		Shooter sh = a.GetComponent<Shooter> ();
 		ArcherCapes cape = Go<ArcherCapes> ("Cape", a.transform, null, typeof(SpriteRenderer));
 		cape.healTime1 = 15;
 		cape.healTime2 = 10;

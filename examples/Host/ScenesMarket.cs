@@ -164,7 +164,7 @@ public static partial class Scenes {
 		StandIn.Wire (bh);
 		StandIn.Wire (Add<StatsImage> ("StatsImage"));
 		Add<CharSelBackSys> ("CharSelBackSys");
-		Market m = MarketPopup (back, out MarketSellers ms);
+		Market m = MarketPopup (back, out _);
 		cs.marketPopup = m.marketPopup.gameObject;
 		StandIn.Wire (m);
 		StandIn.Wire (cs);

@@ -200,9 +200,10 @@ namespace UnityEngine {
 		internal static void SendAll(GameObject g, string msg, object arg){
 			foreach (Component c in g.comps.ToArray()) if (c is MonoBehaviour m && !m.dead) Send(m, msg, arg);
 		}
+		// as in Unity, a message (Start, a contact, an animation event) that returns an IEnumerator runs as a coroutine
 		internal static void Send(MonoBehaviour m, string msg, object arg = null){
 			MethodInfo mi = Method(m.GetType(), msg);
-			if (mi != null) Call(m, mi, arg);
+			if (mi != null && Call(m, mi, arg) is IEnumerator e) Start(m, e, msg);
 		}
 
 		// the most derived method of that name with at most one parameter (fewest first), public or not
