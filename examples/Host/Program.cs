@@ -1,5 +1,5 @@
 // The start: plays the engine's part for the game's scripts. Loads "Logos", then reads commands from standard input, one a line:
-//   wait S | call Type.method [args] | key K | touch X Y | trigger A B | show | prefs
+//   wait S | call Type.method [args] | key K | touch X Y | trigger A B | background | show | prefs
 // Saves last between runs in a file: the first argument, else $WARCHER_PREFS, else warcher-prefs.txt in the working directory.
 using System;
 using System.Globalization;
@@ -38,6 +38,7 @@ public static class Program {
 			StandIn.Trigger (a, b);
 			StandIn.Step (FRAME);
 			break;
+		case "background": StandIn.Pause (true); StandIn.Run (2 * FRAME); break;
 		case "show": Show (); break;
 		case "prefs": foreach (var p in StandIn.Prefs.OrderBy (p => p.Key, StringComparer.Ordinal)) Console.WriteLine ("  " + p.Key + " = " + p.Value); break;
 		default: Console.WriteLine ("unknown command: " + w [0]); break;

@@ -106,7 +106,8 @@ public class FlowJobsTests : GameTest {
 		StandIn.Run (2.1f);
 		Assert.True (int.Parse (Pm.scoreLabel6.text) > 10);
 		Assert.Equal (WarcherGame.MAX_SOUL_POINT, SP);
-		Until (() => Pm.gameOverButtons.enabled);
+		Pm.skipResultScreen ();
+		Assert.True (Pm.gameOverButtons.enabled);
 		Pm.ExitToMainMenu ();
 		StandIn.Step (1f / 60);
 		Assert.Equal ("MenuScene", SceneManager.GetActiveScene ().name);
@@ -147,6 +148,7 @@ public class FlowJobsTests : GameTest {
 		StandIn.Run (1);
 		Assert.True (Pm.resultScr.enabled);
 		Until (() => SceneManager.GetActiveScene ().name == "Credits");
+		Assert.Equal ("Credits", SceneManager.GetActiveScene ().name);
 		Assert.Equal (1, WarcherGame.currentLevel);
 	}
 
