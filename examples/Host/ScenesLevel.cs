@@ -30,6 +30,7 @@ public static partial class Scenes {
 		LevelEnemies ();
 		LevelFlow ();
 		LevelMore ();
+		LevelPlay ();
 		foreach (MonoBehaviour m in StandIn.All<MonoBehaviour> (true)) Own (m);
 		LevelLinks ();
 	}

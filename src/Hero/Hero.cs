@@ -257,6 +257,7 @@ public class Hero : MonoBehaviour {
 			groundDetector.position,
 			1 << LayerMask.NameToLayer("Terrain")
 		);
+		isOnFloor = isGrounded && GetComponent<Rigidbody2D>().velocity.y <= 0 && Physics2D.Linecast(transform.position, groundDetector.position, 1 << LayerMask.NameToLayer("Terrain")).collider.gameObject.tag == "Ground";
 
 		if( !isGrounded  ){
 			onAir();

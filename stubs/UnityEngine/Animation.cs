@@ -15,9 +15,10 @@ namespace UnityEngine {
 		public float speed { get; set; } = 1;
 		public bool isInitialized { get { return live; } }
 
-		// a new state cancels the events still pending from the last one; the state already playing goes on (as Unity's Play does)
+		// a new state cancels the events still pending from the last one; the state already playing goes on (as Unity's Play does),
+		// one whose events have all fired has ended (its controller moved on) and starts again
 		public void Play(string stateName){
-			if (stateName != "" && stateName == state) return;
+			if (stateName != "" && stateName == state && pend.Count > 0) return;
 			state = stateName;
 			pend = new List<Pend>();
 			foreach (Ev e in events) if (e.state == stateName && (e.go != null ? e.go == go : e.goName == Base(go.nm))) pend.Add(new Pend { left = e.t, e = e });

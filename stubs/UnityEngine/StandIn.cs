@@ -93,8 +93,12 @@ namespace UnityEngine {
 		public static void Collide(GameObject a, GameObject b){ Contact(a, "OnCollisionEnter2D", new Collision2D { c = Col(b) }); }
 		public static void CollideStay(GameObject a, GameObject b){ Contact(a, "OnCollisionStay2D", new Collision2D { c = Col(b) }); }
 		static Collider2D Col(GameObject b){ return b.GetComponent<Collider2D>() ?? throw new ArgumentException(b.name + " has no Collider2D"); }
-		// as in Unity, disabled scripts get contacts too; inactive objects none
-		static void Contact(GameObject a, string msg, object arg){ if (a.activeInHierarchy) Loop.SendAll(a, msg, arg); }
+		// as in Unity, disabled scripts get contacts too; inactive objects none; scripts not yet started start first (physics comes after Start)
+		static void Contact(GameObject a, string msg, object arg){
+			if (!a.activeInHierarchy) return;
+			foreach (Component c in a.comps.ToArray()) if (c is MonoBehaviour m && m.live && !m.started) { m.started = true; Loop.Send(m, "Start"); }
+			Loop.SendAll(a, msg, arg);
+		}
 		public static void Pause(bool paused){ foreach (GameObject g in Loop.objs.ToArray()) if (g.activeInHierarchy) Loop.SendAll(g, "OnApplicationPause", paused); }
 
 		public static void Key(KeyCode k){ Key(Input.Name(k)); }

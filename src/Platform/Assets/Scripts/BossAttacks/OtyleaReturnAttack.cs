@@ -61,12 +61,12 @@ public class OtyleaReturnAttack : MonoBehaviour
 		if (_col.gameObject.tag == "LeftWall")
 		{
 			deactivate();
-			BossOtylea.Instance.returnAttkEnd();
+			if (WarcherGame.currentBoss == WarcherGame.BOSS_SAGHOT) Saghot.Instance.returnAttkEnd(); else BossOtylea.Instance.returnAttkEnd();
 		}
 		if (_col.gameObject.tag == "Hero")
 		{
 			hero.hitHero();
-			BossOtylea.Instance.returnAttkEnd();
+			if (WarcherGame.currentBoss == WarcherGame.BOSS_SAGHOT) Saghot.Instance.returnAttkEnd(); else BossOtylea.Instance.returnAttkEnd();
 			GetComponent<Rigidbody2D>().velocity = Vector2.zero;
 			GetComponent<Animator>().Play("OtyleaReturnAttkDead");
 			CancelInvoke("deactivate");
@@ -90,10 +90,10 @@ public class OtyleaReturnAttack : MonoBehaviour
 		if (_col.gameObject.tag == "BOSS")
 		{
 			returnedTimes++;
-			if (returnedTimes >= BossOtylea.Instance.retTimes)
+			if (returnedTimes >= (WarcherGame.currentBoss == WarcherGame.BOSS_SAGHOT ? Saghot.Instance.retTimes : BossOtylea.Instance.retTimes))
 			{
-				BossOtylea.Instance.setCanBleed(true);
-				BossOtylea.Instance.hitBossRet();
+				if (WarcherGame.currentBoss == WarcherGame.BOSS_SAGHOT) Saghot.Instance.setCanBleed(true); else BossOtylea.Instance.setCanBleed(true);
+				if (WarcherGame.currentBoss == WarcherGame.BOSS_SAGHOT) Saghot.Instance.hitBossRet(); else BossOtylea.Instance.hitBossRet();
 				GetComponent<Rigidbody2D>().velocity = Vector2.zero;
 				GetComponent<Animator>().Play("OtyleaReturnAttkDead");
 				CancelInvoke("deactivate");
@@ -103,7 +103,7 @@ public class OtyleaReturnAttack : MonoBehaviour
 				SoundEffects.Instance.PlayReturnAttk();
 				isReturning = false;
 				GetComponent<Animator>().Play("OtyleaReturnAttk");
-				BossOtylea.Instance.playRetAnim();
+				if (WarcherGame.currentBoss == WarcherGame.BOSS_SAGHOT) Saghot.Instance.playRetAnim(); else BossOtylea.Instance.playRetAnim();
 				attkSpeed = attkSpeed + 8f;
 				timeToRet = timeToRet -1f;
 				iTween.Stop(gameObject);
@@ -119,7 +119,7 @@ public class OtyleaReturnAttack : MonoBehaviour
 		lastHitTime = Time.time;
 		sprHit.SetActive(true);
 		iTween.Stop(gameObject);
-		iTween.MoveTo(gameObject, BossOtylea.Instance.transform.position, timeToRet);
+		iTween.MoveTo(gameObject, WarcherGame.currentBoss == WarcherGame.BOSS_SAGHOT ? Saghot.Instance.transform.position : BossOtylea.Instance.transform.position, timeToRet);
 	}
 
 	public void throwToHero()
