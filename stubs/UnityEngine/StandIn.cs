@@ -82,20 +82,26 @@ namespace UnityEngine {
 		public static void OnAnimation(GameObject go, string state, float t, string method, object arg = null){
 			Animator.events.Add(new Animator.Ev { go = go, state = state, t = t, method = method, arg = arg });
 		}
-		// any Animator on an object of that name (a "(Clone)" suffix ignored)
+		// any Animator on an object of that name (a "(Clone)" suffix ignored); the same event again (the scene built anew) is kept once
 		public static void OnAnimation(string goName, string state, float t, string method, object arg = null){
-			Animator.events.Add(new Animator.Ev { goName = goName, state = state, t = t, method = method, arg = arg });
+			if (!Animator.events.Exists(e => e.goName == goName && e.state == state && e.t == t && e.method == method && Equals(e.arg, arg)))
+				Animator.events.Add(new Animator.Ev { goName = goName, state = state, t = t, method = method, arg = arg });
 		}
 		public static string StateOf(Animator a){ return a.state; }
 
-		public static void Trigger(GameObject a, GameObject b){ Contact(a, "OnTriggerEnter2D", Col(b)); }
-		public static void TriggerExit(GameObject a, GameObject b){ Contact(a, "OnTriggerExit2D", Col(b)); }
-		public static void Collide(GameObject a, GameObject b){ Contact(a, "OnCollisionEnter2D", new Collision2D { c = Col(b) }); }
-		public static void CollideStay(GameObject a, GameObject b){ Contact(a, "OnCollisionStay2D", new Collision2D { c = Col(b) }); }
-		static Collider2D Col(GameObject b){ return b.GetComponent<Collider2D>() ?? throw new ArgumentException(b.name + " has no Collider2D"); }
-		// as in Unity, disabled scripts get contacts too; inactive objects none; scripts not yet started start first (physics comes after Start)
-		static void Contact(GameObject a, string msg, object arg){
-			if (!a.activeInHierarchy) return;
+		public static void Trigger(GameObject a, GameObject b){ Contact(a, "OnTriggerEnter2D", Col(b), Col(b)); }
+		public static void TriggerExit(GameObject a, GameObject b){ Contact(a, "OnTriggerExit2D", Col(b), Col(b)); }
+		public static void Collide(GameObject a, GameObject b){ Contact(a, "OnCollisionEnter2D", new Collision2D { c = Col(b) }, Col(b)); }
+		public static void CollideStay(GameObject a, GameObject b){ Contact(a, "OnCollisionStay2D", new Collision2D { c = Col(b) }, Col(b)); }
+		static Collider2D Col(GameObject b){
+			Collider2D[] cs = b.GetComponents<Collider2D>();
+			if (cs.Length == 0) throw new ArgumentException(b.name + " has no Collider2D");
+			return Array.Find(cs, c => c.enabled) ?? cs[0];
+		}
+		// as in Unity, disabled scripts get contacts too; inactive objects and disabled colliders none; scripts not yet started start first (physics comes after Start)
+		static void Contact(GameObject a, string msg, object arg, Collider2D other){
+			Collider2D[] own = a.GetComponents<Collider2D>();
+			if (!a.activeInHierarchy || !other.enabled || own.Length > 0 && !Array.Exists(own, c => c.enabled)) return;
 			foreach (Component c in a.comps.ToArray()) if (c is MonoBehaviour m && m.live && !m.started) { m.started = true; Loop.Send(m, "Start"); }
 			Loop.SendAll(a, msg, arg);
 		}

@@ -37,9 +37,9 @@ public class PlayJobsTests : GameTest {
 
 	// What the hero hits with: a new arrow or spell (a tap), or the knight's weapon.
 	static GameObject Shot(Hero h){
-		if (h.GetComponent<Knight> ()) return h.transform.Find ("WeaponDefa").gameObject;
 		StandIn.Touch (640, 360);
 		StandIn.Run (3f / 60);
+		if (h.GetComponent<Knight> ()) return h.transform.Find ("WeaponDefa").gameObject;
 		return StandIn.All<Arrow> ().Select (a => a.gameObject).Concat (StandIn.All<Spell> ().Select (s => s.gameObject)).Last ();
 	}
 
