@@ -191,10 +191,7 @@ public static partial class Scenes {
 		li.sfxTextToggle = sw.sfxText;
 		li.tutoTextToggle = sw.tutoText;
 		li.scrBttnT = sw.scrBttnText;
-		Listen (sw.musicT, "SettingsWarcher.musicToggle", sw.musicToggle);
-		Listen (sw.sfxT, "SettingsWarcher.sfxToggle", sw.sfxToggle);
-		Listen (sw.tutorialT, "SettingsWarcher.activateTutorial", sw.activateTutorial);
-		Listen (sw.scrBttnT, "SettingsWarcher.screenButtonsToggle", sw.screenButtonsToggle);
+		Listen (sw);
 		MusicManager mm = Add<MusicManager> ("MusicManager");
 		mm.musicT = sw.musicT;
 		mm.sfxT = sw.sfxT;

@@ -31,6 +31,14 @@ public static partial class Scenes {
 		t.onValueChanged.AddListener (on => call ());
 	}
 
+	// The settings panel's four toggles (menu and pause menu) call their handlers.
+	static void Listen(SettingsWarcher sw){
+		Listen (sw.musicT, "SettingsWarcher.musicToggle", sw.musicToggle);
+		Listen (sw.sfxT, "SettingsWarcher.sfxToggle", sw.sfxToggle);
+		Listen (sw.tutorialT, "SettingsWarcher.activateTutorial", sw.activateTutorial);
+		Listen (sw.scrBttnT, "SettingsWarcher.screenButtonsToggle", sw.screenButtonsToggle);
+	}
+
 	// The camera (with its shake), LocalizationManager and SoundEffects (blank clips) each of these scenes holds.
 	static void MenuBase(){
 		Add<Camera> ("Main Camera", null, "MainCamera").gameObject.AddComponent<CameraShake> ();
@@ -171,10 +179,7 @@ public static partial class Scenes {
 		lm.musicTextToggle = sw.musicText;
 		lm.sfxTextToggle = sw.sfxText;
 		lm.tutoTextToggle = sw.tutoText;
-		Listen (sw.musicT, "SettingsWarcher.musicToggle", sw.musicToggle);
-		Listen (sw.sfxT, "SettingsWarcher.sfxToggle", sw.sfxToggle);
-		Listen (sw.tutorialT, "SettingsWarcher.activateTutorial", sw.activateTutorial);
-		Listen (sw.scrBttnT, "SettingsWarcher.screenButtonsToggle", sw.screenButtonsToggle);
+		Listen (sw);
 
 		MusicManager mm = Add<MusicManager> ("MusicManager");
 		Fill<AudioSource> (mm, mm.transform, "levelMusic levelMusicArcade MainMenuMusic bossLevelMusic statsSong guiSound guiSoundItem shopSound");

@@ -6,7 +6,7 @@ namespace UnityEngine {
 	public sealed class GameObject : Object {
 		internal Transform tr;
 		internal List<Component> comps = new List<Component>();
-		internal bool self = true, asset, keep;
+		internal bool self = true, asset;
 
 		public GameObject() : this("New Game Object") {}
 		public GameObject(string name){ nm = name; tr = new Transform(); Attach(tr); Loop.objs.Add(this); }

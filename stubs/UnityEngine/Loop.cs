@@ -186,7 +186,7 @@ namespace UnityEngine {
 
 		// Every object goes (with OnDisable/OnDestroy), sceneLoaded builds the new scene, then its objects wake.
 		internal static void Load(string name){
-			for (int n = 0; n < 5; n++) foreach (GameObject g in objs.ToArray()) if (g.tr.par == null && !g.keep) Kill(g, true);
+			for (int n = 0; n < 5; n++) foreach (GameObject g in objs.ToArray()) if (g.tr.par == null) Kill(g, true);
 			destroys.Clear();
 			scene = name;
 			defer++;

@@ -6,14 +6,14 @@ using System.Reflection;
 namespace UnityEngine {
 	/// <summary>
 	/// Frames: Reset(); Step(float dt); Run(float seconds) (1/60 s frames); LoadScene(string name) (load now, outside a frame).
-	/// Scenes: Wire(Component c); Prefab(string name) (an object outside the scene, to Instantiate); Keep(GameObject root) (survives loads);
+	/// Scenes: Wire(Component c); Prefab(string name) (an object outside the scene, to Instantiate);
 	///   Asset&lt;T&gt;(string name) (blank Sprite, AudioClip, Material, Texture2D); Clip(string name, float length);
 	///   CameraSize(Camera cam, float orthographicSize); RendererSize(Renderer r, Vector3 size).
 	/// Animation events: OnAnimation(GameObject go | string goName, string state, float t, string method, object arg = null)
 	///   (state "" is the entry state, played when the object becomes active); StateOf(Animator a).
 	/// Contacts: Trigger(a, b); TriggerExit(a, b); Collide(a, b); CollideStay(a, b) (messages on a's scripts with b's Collider2D); Pause(bool paused).
 	/// Input (queued for the next frames): Key(KeyCode k) / Key(string name) (down, then up the frame after); Touch(x, y) (a tap, also Fire1 and
-	///   the mouse); Swipe(x1, y1, x2, y2); ButtonDown(string name); ButtonUp(string name); SetScreen(int w, int h).
+	///   the mouse); Swipe(x1, y1, x2, y2).
 	/// Data and state: PrefsFile { get; set; }; Prefs; All&lt;T&gt;(bool includeInactive = false); Errors (exceptions the scripts threw).
 	/// </summary>
 	public static class StandIn {
@@ -73,7 +73,6 @@ namespace UnityEngine {
 		static Object Blank(Type t, string name){ var o = (Object)Activator.CreateInstance(t, true); o.nm = name; return o; }
 
 		public static GameObject Prefab(string name){ return new GameObject(name) { asset = true }; }
-		public static void Keep(GameObject root){ root.keep = true; }
 		public static T Asset<T>(string name) where T : Object { return (T)Blank(typeof(T), name); }
 		public static AudioClip Clip(string name, float length){ AudioClip a = Asset<AudioClip>(name); a.len = length; return a; }
 		public static void CameraSize(Camera cam, float orthographicSize){ cam.size = orthographicSize; }
@@ -129,9 +128,6 @@ namespace UnityEngine {
 			f = Input.At(2);
 			f.up.Add("Fire1"); f.t.Add(new UnityEngine.Touch { position = new Vector2(x2, y2), phase = TouchPhase.Ended });
 		}
-		public static void ButtonDown(string name){ Input.At(0).down.Add(name); }
-		public static void ButtonUp(string name){ Input.At(0).up.Add(name); }
-		public static void SetScreen(int w, int h){ Screen.w = w; Screen.h = h; }
 
 		// PlayerPrefs load from the file when it is set and save to it on every write
 		public static string PrefsFile { get { return PlayerPrefs.file; } set { PlayerPrefs.file = value; PlayerPrefs.Read(); } }
