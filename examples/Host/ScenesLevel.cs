@@ -150,7 +150,12 @@ public static partial class Scenes {
 		Add<SoulDropPool> ("SoulDropPool").soulObj = Pf ("Soul", null, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(Soul));
 		GoldDrop gd = Add<GoldDrop> ("GoldDrop");
 		foreach (string f in "goldCoin silverCoin copperCoin scoreDrop treasureDrop".Split (' '))
-			Set (gd, f, Pf (f, null, typeof(SpriteRenderer), typeof(Animator), typeof(Rigidbody2D)));
+			Set (gd, f, Pf (f, null, typeof(SpriteRenderer), typeof(Animator), typeof(Rigidbody2D), typeof(LootDrop)));
+		gd.copperCoin.GetComponent<LootDrop> ().gold = 2;
+		gd.silverCoin.GetComponent<LootDrop> ().gold = 5;
+		gd.goldCoin.GetComponent<LootDrop> ().gold = 10;
+		gd.scoreDrop.GetComponent<LootDrop> ().score = 100;
+		gd.treasureDrop.GetComponent<LootDrop> ().score = 500;
 		Add<SoulStrike> ("SoulStrike");
 		Seller s = Go<Seller> ("Seller", null, null, typeof(SpriteRenderer), typeof(Animator), typeof(Rigidbody2D));
 		s.transform.position = new Vector3 (9.7f, 6.25f, 0);

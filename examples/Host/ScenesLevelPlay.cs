@@ -35,8 +35,6 @@ public static partial class Scenes {
 		g.layer = LayerMask.NameToLayer ("Terrain");
 		g.transform.position = new Vector3 (0, -1, 0);
 		Box (g, 20, 1, false);
-		// the coins and score bubbles kills drop (nothing here picks them up: the pool of each kind is made deep)
-		StandIn.All<GoldDrop> (true) [0].totalIndDrops = 30;
 	}
 
 	// An enemy (tag Enemy, a trigger box) of hp hits giving loot score, XP and combo; more: its other scripts.

@@ -166,15 +166,15 @@ public class FlowJobsTests : GameTest {
 		Until (() => WarcherGame.currentLevel == 2);
 		StandIn.Step (1f / 60);
 		StandIn.Run (1.5f);
-		int carried = (int)WarcherGame.bossRushTime;
-		Assert.InRange (carried, 10, 20);
-		Assert.StartsWith ("00:" + (carried + 1) + ":", BossRushTime.Instance.timeLabel.text);
+		Assert.InRange (WarcherGame.bossRushTime, 10, 20);
+		int carried = (int)(WarcherGame.bossRushTime + 1.5f);
+		Assert.StartsWith ("00:" + carried + ":", BossRushTime.Instance.timeLabel.text);
 		// the last boss falls: the time is the new best, saved, shown and reported
 		BossRushTime.Instance.checkBestTime ();
 		string best = BossRushTime.Instance.timeLabel.text;
 		Assert.Equal (best, BossRushTime.Instance.bestTimeLabel.text);
-		Assert.Equal (carried + 1, DataManager.Instance.getData (DataManager.BOSH_RUSH_SEC));
-		Assert.Equal (BossRushTime.Instance.convertTime (0, carried + 1, int.Parse (best.Substring (6))), Social.reportedScores [GameCenter.Instance.android_leaderBossRushId]);
+		Assert.Equal (carried, DataManager.Instance.getData (DataManager.BOSH_RUSH_SEC));
+		Assert.Equal (BossRushTime.Instance.convertTime (0, carried, int.Parse (best.Substring (6))), Social.reportedScores [GameCenter.Instance.android_leaderBossRushId]);
 		Social.localUser = new LocalUser ();
 	}
 
@@ -243,5 +243,8 @@ public class FlowJobsTests : GameTest {
 		BossRushTime.Instance.checkBestTime ();
 		Assert.Equal (2, DataManager.Instance.getData (DataManager.BOSH_RUSH_SEC));
 		Assert.Empty (Social.reportedScores);
+		// carried to the next level with its hundredths
+		BossRushTime.Instance.saveTimeNextLevel ();
+		Assert.Equal (3 + int.Parse (BossRushTime.Instance.timeLabel.text.Substring (6)) / 100f, WarcherGame.bossRushTime, 4);
 	}
 }

@@ -140,6 +140,12 @@ public class LevelJobsTests : GameTest {
 		StandIn.Touch (1200, 300);
 		StandIn.Run (3f / 60);
 		Assert.Single (StandIn.All<Arrow> ());
+		// the Wizard has no Shooter: the shoot button casts as a tap does
+		h = Enter (WarcherGame.WIZARD);
+		Ready (h);
+		StandIn.Touch (1200, 300);
+		StandIn.Run (3f / 60);
+		Assert.Single (StandIn.All<Spell> ());
 		Assert.Empty (StandIn.Errors);
 	}
 

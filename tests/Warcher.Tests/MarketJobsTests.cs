@@ -54,7 +54,7 @@ public class MarketJobsTests : GameTest {
 		Assert.Equal ("MenuScene", SceneManager.GetActiveScene ().name);
 
 		SP = 1000;
-		DataManager.Instance.setData ("WizardOutfitC", 1);
+		DataManager.Instance.setData ("WizardOutfitA", 1);
 		Load ("CharacterSelection");
 		CharacterSelection cs = CharacterSelection.Instance;
 		Tap ("CharacterSelection.selectCharacter 2");
@@ -67,8 +67,8 @@ public class MarketJobsTests : GameTest {
 		Tap ("Market.closeMarketPopup");
 		Assert.Equal ("selected", StandIn.StateOf (cs.mage.GetComponent<Animator> ()));
 		Assert.True (Tap ("CharacterSelection.openOutfits"));
-		Assert.False (Tap ("CharSelOutfit.selectOutfit 5"));
-		Assert.True (Tap ("CharSelOutfit.selectOutfit 4"));
+		Assert.False (Tap ("CharSelOutfit.selectOutfit 3"));
+		Assert.True (Tap ("CharSelOutfit.selectOutfit 2"));
 		Tap ("CharSelOutfit.changeOutfit");
 		Tap ("CharacterSelection.hideOutfits");
 		Assert.Empty (StandIn.Errors);
@@ -76,7 +76,7 @@ public class MarketJobsTests : GameTest {
 		StandIn.Run (0.2f);
 		Assert.Equal ("Level", SceneManager.GetActiveScene ().name);
 		Assert.Equal (WarcherGame.WIZARD, WarcherGame.characterSelected);
-		Assert.Equal (WarcherGame.OUTFIT_C, WarcherGame.currentOutfitWizard);
+		Assert.Equal (WarcherGame.OUTFIT_A, WarcherGame.currentOutfitWizard);
 		Assert.Equal (1, DataManager.Instance.getData (DataManager.PLAY_TIMES));
 	}
 
@@ -169,6 +169,15 @@ public class MarketJobsTests : GameTest {
 			Assert.Equal ("Invalid code", cr.submitLabel.text);
 		}
 		Assert.Equal (500, SP);
+		// the Outfit code unlocks its outfit
+		Redeem ("KnightOutfitA");
+		Assert.Equal ("Knight Outfit A unlocked!", cr.submitLabel.text);
+		DataManager.Instance.setData ("Knight", 1);
+		Load ("CharacterSelection");
+		Tap ("CharacterSelection.selectCharacter 3");
+		Assert.True (Tap ("CharacterSelection.openOutfits"));
+		Assert.True (Tap ("CharSelOutfit.selectOutfit 2"));
+		Assert.False (Tap ("CharSelOutfit.selectOutfit 3"));
 		Assert.Empty (StandIn.Errors);
 	}
 

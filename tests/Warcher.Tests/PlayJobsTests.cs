@@ -83,6 +83,16 @@ public class PlayJobsTests : GameTest {
 		Assert.Equal (1, EnemyCreator.EnemiesEscaped);
 		StandIn.Trigger (Walker ().gameObject, h.gameObject);
 		Assert.Equal (3, LifeManager.life);
+		// a shielded one (level 4) drops the shield it carries
+		h = Enter (WarcherGame.KNIGHT, 4);
+		StandIn.Run (1);
+		MercenaryManager.Instance.closePopup ();
+		Enemy s = null;
+		for (int i = 0; i < 40 && s == null; i++, StandIn.Run (0.5f)) s = StandIn.All<Enemy> ().FirstOrDefault (x => x.haveShield && x.enemyShield != null);
+		GameObject shield = s.enemyShield.gameObject;
+		Kill (h, s);
+		StandIn.Run (1);
+		Assert.False (shield.activeSelf);
 		Assert.Empty (StandIn.Errors);
 	}
 
@@ -155,11 +165,16 @@ public class PlayJobsTests : GameTest {
 		LuckManager.Instance.setLuck (100);
 		for (int level = 1; level <= 3; level++) {
 			ComboManager.Instance.comboLevel = level;
-			int[] was = dropped ();
+			int gold = GoldManager.Gold;
 			for (int i = 0; i < 6; i++) gd.dropLoot (Vector2.zero);
 			int[] now = dropped ();
-			for (int k = 0; k < 3; k++) Assert.Equal (k == level - 1, now [k] > was [k]);
-			Assert.Equal (6, now [level - 1] - was [level - 1] + now [3] - was [3]);
+			for (int k = 0; k < 3; k++) Assert.Equal (k == level - 1, now [k] > 0);
+			Assert.Equal (6, now [level - 1] + now [3]);
+			// a second on screen, each is collected: the coins' gold added, all back in their pools
+			StandIn.Run (1);
+			Assert.Equal (gold + now [level - 1] * new[] { 2, 5, 10 } [level - 1], GoldManager.Gold);
+			Assert.Equal (GoldManager.Gold.ToString ("0000"), GoldManager.Instance.GetComponent<Text> ().text);
+			Assert.Equal (new int[4], dropped ());
 		}
 		LuckManager.Instance.setLuck (-100);
 		int[] before = dropped ();

@@ -86,7 +86,7 @@ public class BossRushTime : MonoBehaviour
 	{
 		stopTime();
 
-		WarcherGame.bossRushTime = convertTime(minutes, seconds, hundredths) / 100;
+		WarcherGame.bossRushTime = convertTime(minutes, seconds, hundredths) / 100f;
 	}
 
 	public void saveTime()

@@ -188,8 +188,8 @@ public class CharSelOutfit : MonoBehaviour
 		//img and name wizard
 		outfitBttnDef.GetComponent<Image> ().overrideSprite = wizardOutfDefa;
 		//locked state
-		bool staA = Unlockables.Instance.checkLockStatus ("WizardOutfitB");		
-		bool staB = Unlockables.Instance.checkLockStatus ("WizardOutfitA");
+		bool staA = Unlockables.Instance.checkLockStatus ("WizardOutfitA");		
+		bool staB = Unlockables.Instance.checkLockStatus ("WizardOutfitB");
 		bool staC = Unlockables.Instance.checkLockStatus ("WizardOutfitC");
 		bool staD = Unlockables.Instance.checkLockStatus ("WizardOutfitD");
 		bool staE = Unlockables.Instance.checkLockStatus ("WizardOutfitE");

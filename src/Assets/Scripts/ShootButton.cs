@@ -95,6 +95,11 @@ public class ShootButton : MonoBehaviour {
 			} else {
 				return;
 			}
+			if (Shooter.shtr == null) {
+				GameObject.FindWithTag ("Hero").GetComponent<Hero> ().prepareAttack ();
+				shotV = true;
+				return;
+			}
 			if (Shooter.shtr.isDelay) {
 				return;
 			}
@@ -109,7 +114,10 @@ public class ShootButton : MonoBehaviour {
 			btnBows3.color = curCol;
 			btnBows4.color = curCol;
 			btnBows5.color = curCol;
-			if (shotV == true) {
+			if (shotV == true && Shooter.shtr == null) {
+				GameObject.FindWithTag ("Hero").GetComponent<Hero> ().attack ();
+				shotV = false;
+			} else if (shotV == true) {
 				Shooter.shtr.afterShoot ();
 				Shooter.shtr.shoot (shootEv);
 				shotV = false;

@@ -204,7 +204,7 @@ public class Enemy : MonoBehaviour
 
         if (haveShield)
         {
-            enemyShieldObj.GetComponent<EnemyShield>().dropShield();
+            enemyShield.GetComponent<EnemyShield>().dropShield();
         }
     }
 
