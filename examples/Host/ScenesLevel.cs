@@ -123,9 +123,7 @@ public static partial class Scenes {
 		Add<LuckManager> ("LuckManager");
 		Add<SoulCatcherManager> ("SoulCatcherManager");
 		Add<SoulPointsManager> ("SoulPointsManager");
-		Unlockables u = Add<Unlockables> ("Unlockables");
-		u.items = Array.ConvertAll ("MercenaryA MercenaryB MercenaryC ArcherSS2 ArcherSS3 WizardSS2 WizardSS3 KnightSS2 KnightSS3".Split (' '),
-			n => new Unlockables.UnlockItem { name = n });
+		Unlocks ();
 		Go<LevelUpBackground> ("LevelUpBackground", null, null, typeof(SpriteRenderer));
 		Go<OpaqueBackground> ("OpaqueBackground", null, null, typeof(SpriteRenderer));
 		// the mercenary popup opens on the first one (level 2 on)
@@ -203,8 +201,9 @@ public static partial class Scenes {
 		PauseBtn pb = Add<PauseBtn> ("PauseBtn");
 		Add<GUITexture> ("guiPause", pb.transform).pixelInset = new Rect (0, 0, 64, 64);
 		BossRushTime br = Add<BossRushTime> ("BossRushTime", lvHud);
-		li.bossRushTime = br.timeLabel = Add<Text> ("timeLabel", Add<Text> ("BossRushTimeTitle", lvHud).transform);
-		li.bossRushRecord = br.bestTimeLabel = Add<Text> ("bestTimeLabel", Add<Text> ("BossRushRecordTitle", lvHud).transform);
+		// the titles, each holding its value label
+		br.timeLabel = Add<Text> ("timeLabel", (li.bossRushTime = Add<Text> ("BossRushTimeTitle", lvHud)).transform);
+		br.bestTimeLabel = Add<Text> ("bestTimeLabel", (li.bossRushRecord = Add<Text> ("BossRushRecordTitle", lvHud)).transform);
 		Add<StageLabel> ("StageLabel", lvHud).gameObject.AddComponent<Text> ();
 		Add<GoldManager> ("Gold", lvHud).gameObject.AddComponent<Text> ();
 		LvLManager lv = Add<LvLManager> ("LvL", lvHud);
@@ -246,6 +245,7 @@ public static partial class Scenes {
 		Kids<Image> (tu, tu.tutoCanvas.transform, "tutoHand swipeUpImg swipeDownImg swipeDiagonal skipBtn okBtnImg");
 		Kids<Text> (tu, tu.tutoCanvas.transform, "tutoText");
 		li.skipBttn = Add<Text> ("skipBttn", tu.skipBtn.transform);
+		tu.tutoToggle = sw.tutorialT;
 		DialogManager dm = Add<DialogManager> ("DialogManager");
 		dm.dialogCanvas = Add<Canvas> ("dialogCanvas", dm.transform);
 		Kids<Image> (dm, dm.dialogCanvas.transform, "dialogPanelUp dialogPanelDown arrowNext arrowNextDown");

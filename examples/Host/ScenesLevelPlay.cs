@@ -207,6 +207,9 @@ public static partial class Scenes {
 		ss.soulStrikeReadyC = Add<Canvas> ("SoulStrikeReady", lvHud);
 		ss.soulSReadyImg = Go<Image> ("soulSReadyImg", ss.soulStrikeReadyC.transform, null, typeof(Animator));
 		Bttn ("SoulStrikeButton", ss.soulStrikeReadyC.transform, "SoulStrikeButton.activateSoulStrike").gameObject.AddComponent<SoulStrikeButton> ();
+		// its hint, hidden until Soul Strike is first ready
+		ss.tutoCanvas = Add<Canvas> ("SSTutoCanvas", lvHud).gameObject;
+		ss.tutoCanvas.SetActive (false);
 		// a gem shot breaks, flies to the bar and fills it
 		StandIn.OnAnimation ("SSGem", "SoulStrikeGemBreak", 0.3f, "gotoSSBar");
 		StandIn.OnAnimation ("SSGem", "SoulStrikeGemBallAbsorb", 0.3f, "giveGem");
@@ -305,6 +308,17 @@ public static partial class Scenes {
 			MercenarySelectButton b = Add<MercenarySelectButton> (i == 2 ? "MercenaryB" : "MercenaryC", mm.transform);
 			b.name = b.gameObject.name;
 			b.num = i;
+		}
+		// in the popup, a locked one's Unlock button opens the market popup (as the scene holds it) on it in the units shop
+		MarketPopup (null, out _);
+		for (int i = 0; i < 3; i++) {
+			Transform merc = mm.transform.Find ("Mercenary" + LETTERS [i]);
+			merc.SetParent (p, false);
+			Button u = BttnAlso ("UnlockButton", merc, "MarketPopupButton.callMarketPopup", "IngameBackSys.addMenu 8");
+			MarketPopupButton mp = u.gameObject.AddComponent<MarketPopupButton> ();
+			mp.shopSelected = MarketPopupButton.ShopsEn.ShopUnits;
+			mp.shopUnitElements = (MarketPopupButton.ShopUnitsElements)i;
+			Set (mm, "unlockBttnMerc" + LETTERS [i], u.gameObject);
 		}
 		mm.merc_Assassin = Merc ("Assassin", typeof(MercenaryAssassin));
 		MercenaryAssassin a = mm.merc_Assassin.GetComponent<MercenaryAssassin> ();

@@ -210,7 +210,7 @@ public static partial class Scenes {
 		cr.codeRedeemCanvas = Add<Canvas> ("CodeRedeemCanvas");
 		Transform rc = cr.codeRedeemCanvas.transform;
 		cr.inputField = Add<InputField> ("InputField", rc);
-		cr.codeTextLabel = Add<Text> ("codeTextLabel", cr.inputField.transform);
+		cr.codeTextLabel = cr.inputField.textComponent = Add<Text> ("codeTextLabel", cr.inputField.transform);
 		Fill<Text> (cr, rc, "titleLabel resultLabel submitLabel");
 		cr.redeemBttnLabel = Add<Text> ("redeemBttnLabel", Bttn ("RedeemButton", rc, "CodeRedeemer.redeem").transform);
 		cr.exitBttn = Add<Text> ("exitBttn", BttnAlso ("RedeemExitButton", rc, "CodeRedeemer.hideMenu", "MarketBackSys.popMenu").transform);

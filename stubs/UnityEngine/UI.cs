@@ -46,7 +46,10 @@ namespace UnityEngine.UI {
 	}
 
 	public class InputField : Selectable {
-		public string text { get; set; } = "";
+		string _text = "";
+		// as in Unity, the Text that shows what is typed
+		public Text textComponent { get; set; }
+		public string text { get { return _text; } set { _text = value ?? ""; if (textComponent != null) textComponent.text = _text; } }
 	}
 
 	public class ScrollRect : UIBehaviour {

@@ -90,6 +90,7 @@ public class LevelJobsTests : GameTest {
 		Assert.False (Tutorial.tut.tutoCanvas.enabled);
 		Assert.True (EnemyCreator.SpawnEnemies);
 		// the first time Soul Strike is ready, its hint shows
+		Assert.False (SoulStrike.soulStrk.tutoCanvas.activeSelf);
 		SoulStrikeBar.instance.increaseBar (100);
 		StandIn.Run (1.2f);
 		Assert.True (SoulStrike.soulStrk.tutoCanvas.activeSelf);

@@ -42,7 +42,7 @@ public class MarketJobsTests : GameTest {
 	}
 
 	static void Redeem(string code){
-		CodeRedeemer.Instance.inputField.text = CodeRedeemer.Instance.codeTextLabel.text = code;
+		CodeRedeemer.Instance.inputField.text = code;
 		Tap ("CodeRedeemer.redeem");
 	}
 
@@ -210,6 +210,17 @@ public class MarketJobsTests : GameTest {
 		Assert.Equal ("Xavier", MarketSellers.Instance.sellerNameLabel.text);
 		Assert.Equal ("Knight", Market.Instance.itemNameLabel.text);
 		Assert.Equal ("Unlock", Market.Instance.buyBttnText.text);
+		// in a level, a locked mercenary's Unlock opens the units shop on it
+		WarcherGame.characterSelected = WarcherGame.ARCHER;
+		WarcherGame.currentLevel = 2;
+		WarcherGame.currentMode = WarcherGame.STORY_MODE;
+		Load ("Level");
+		for (int i = 0; i < 30 && !MercenaryManager.Instance.isPopupActive; i++) StandIn.Run (1);
+		MercenaryManager.Instance.selectMercenary (StandIn.All<MercenarySelectButton> ().Single (b => b.num == 2));
+		Assert.True (Tap ("MarketPopupButton.callMarketPopup"));
+		Assert.True (Market.Instance.marketPopup.enabled);
+		Assert.Equal ("Elf Archer", Market.Instance.itemNameLabel.text);
+		Assert.Empty (StandIn.Errors);
 	}
 
 	// Every item the market sells has its name and description, and each sold for SP unlocks something the game reads.
