@@ -161,6 +161,11 @@ public class FlowJobsTests : GameTest {
 		Enter (1, WarcherGame.BOSS_RUSH_MODE);
 		StandIn.Run (3);
 		Assert.Equal ("--:--:--", BossRushTime.Instance.bestTimeLabel.text);
+		// the language button: the next language, on the button and on the timers' titles
+		SettingsWarcher.Instance.changeLang ();
+		Assert.Equal ("Español", SettingsWarcher.Instance.langBttn.text);
+		Assert.Equal ("Tiempo", LocalizationIngame.Instance.bossRushTime.text);
+		Assert.Equal ("Tiempo", BossRushTime.Instance.timeLabel.transform.parent.GetComponent<UnityEngine.UI.Text> ().text);
 		Assert.StartsWith ("00:03:", BossRushTime.Instance.timeLabel.text);
 		LevelManager.Instance.showTowerDefendedTx ();
 		Until (() => WarcherGame.currentLevel == 2);

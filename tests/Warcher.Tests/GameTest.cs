@@ -3,10 +3,11 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each test starts from a fresh engine stand-in with the host's scene builders registered.
+// Each test starts from a fresh engine stand-in with the host's scene builders registered, in English.
 public abstract class GameTest {
 	protected GameTest(){
 		StandIn.Reset ();
+		WarcherGame.currentLanguage = WarcherGame.ENGLISH;
 		Scenes.Register ();
 	}
 

@@ -142,37 +142,30 @@ public class SettingsWarcher : MonoBehaviour {
 	///</summary>
 	public void changeLang(){
 		if(WarcherGame.currentLanguage == WarcherGame.ENGLISH){//Si el lenguaje actual es inglés
-			WarcherGame.currentLanguage = WarcherGame.SPANISH;
 			DataManager.Instance.setLanguage (WarcherGame.SPANISH);
 			LocalizationIngame.Instance.setLangChange ();
 			langBttn.text="Español";
 		}else if(WarcherGame.currentLanguage == WarcherGame.SPANISH){//Si el lenguaje actual es español
-			WarcherGame.currentLanguage = WarcherGame.PORTUGUESE;
 			DataManager.Instance.setLanguage (WarcherGame.PORTUGUESE);
 			langBttn.text="Português";
 			LocalizationIngame.Instance.setLangChange ();
 		}else if(WarcherGame.currentLanguage == WarcherGame.PORTUGUESE){//Si el lenguaje actual es portugués
-			WarcherGame.currentLanguage = WarcherGame.FRENCH;
 			DataManager.Instance.setLanguage (WarcherGame.FRENCH);
 			langBttn.text="French";
 			LocalizationIngame.Instance.setLangChange ();
 		}else if(WarcherGame.currentLanguage == WarcherGame.FRENCH){//Si el lenguaje actual es francés
-			WarcherGame.currentLanguage = WarcherGame.GERMAN;
 			DataManager.Instance.setLanguage (WarcherGame.GERMAN);
 			langBttn.text="German";
 			LocalizationIngame.Instance.setLangChange ();
 		}else if(WarcherGame.currentLanguage == WarcherGame.GERMAN){//Si el lenguaje actual es alemán
-			WarcherGame.currentLanguage = WarcherGame.CHINESE;
 			DataManager.Instance.setLanguage (WarcherGame.CHINESE);
 			langBttn.text="Ch Simple";
 			LocalizationIngame.Instance.setLangChange ();
 		}else if(WarcherGame.currentLanguage == WarcherGame.CHINESE){//Si el lenguaje actual es chino simplificado
-			WarcherGame.currentLanguage = WarcherGame.CHINESE_TR;
 			DataManager.Instance.setLanguage (WarcherGame.CHINESE_TR);
 			langBttn.text="Ch Trad";
 			LocalizationIngame.Instance.setLangChange ();
 		}else if(WarcherGame.currentLanguage == WarcherGame.CHINESE_TR){//Si el lenguaje actual es chino tradicional
-			WarcherGame.currentLanguage = WarcherGame.ENGLISH;
 			DataManager.Instance.setLanguage (WarcherGame.ENGLISH);
 			langBttn.text="English";
 			LocalizationIngame.Instance.setLangChange ();
