@@ -491,5 +491,7 @@ public static partial class Scenes {
 		lm.resultScr = pm.resultScr;
 		lm.gameOverText = pm.gameOverText;
 		lm.gameOverButtons = pm.gameOverButtons;
+		// the "Tower defended!" banner's tap ends the level
+		Bttn ("BossEndButton", lm.bossEndTx.transform, "LevelManager.showTowerDefendedTx");
 	}
 }
