@@ -273,9 +273,15 @@ public class MenuJobsTests : GameTest {
 		Assert.Equal ("MenuScene", Scene ());
 		Assert.True (UIManagerScript.Instance.VaultButtons.enabled);
 		Assert.True (StoriesMenu.Instance.popupCanvas.enabled);
+		StoriesMenu.Instance.setSelectedStory (2);
 		Key ("Escape");
 		Assert.False (StoriesMenu.Instance.popupCanvas.enabled);
 		Assert.True (UIManagerScript.Instance.VaultButtons.enabled);
+		// reopened, the popup shows the main story selected, and that is the one read
+		StoriesMenu.Instance.showStoriesPopup ();
+		Assert.Equal ("\"The Last Tower\"", StoriesMenu.Instance.currStorySelText.text);
+		StoriesMenu.Instance.showStorySelected ();
+		Assert.Equal (0, WarcherGame.currentStoryToRead);
 	}
 
 	[Fact]

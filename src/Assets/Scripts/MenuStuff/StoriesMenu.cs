@@ -41,6 +41,7 @@ public class StoriesMenu : MonoBehaviour
 	}
 
 	public void tryToSelItem() {
+		currStorySel = 1;
 		setSelectedStoryTx (1);
 		cursor.transform.position = panelParent.transform.GetChild (0).transform.position;
 	}
