@@ -99,6 +99,8 @@ public static partial class Scenes {
 	static partial void CharacterSelection(){
 		MenuBase ();
 		Unlocks ();
+		// Unity starts a scene's scripts in no set order: here the texts' Start comes before the selection's
+		LocalizationSelect ls = Add<LocalizationSelect> ("LocalizationSelect");
 		CharacterSelection cs = Add<CharacterSelection> ("CharacterSelection");
 		Canvas sel = cs.characterSel = Add<Canvas> ("CharacterSelCanvas");
 		cs.backCanvas = Add<Canvas> ("BackCanvas");
@@ -132,8 +134,6 @@ public static partial class Scenes {
 		}
 		Fill<AudioSource> (cs, cs.transform, "music guiSound guiSoundItem");
 
-		// after CharacterSelection: its Start readies the language this one's Start uses
-		LocalizationSelect ls = Add<LocalizationSelect> ("LocalizationSelect");
 		Fill<Text> (ls, sel.transform, "charSelTitle charName charDesc changeBttnText rangeLabel agilityLabel lifeLabel gameModeLabel");
 		cs.nameText = ls.charName;
 		cs.descText = ls.charDesc;

@@ -56,6 +56,7 @@ public class MarketJobsTests : GameTest {
 		SP = 1000;
 		DataManager.Instance.setData ("WizardOutfitA", 1);
 		Load ("CharacterSelection");
+		Assert.Equal ("Range", LocalizationSelect.Instance.rangeLabel.text);
 		CharacterSelection cs = CharacterSelection.Instance;
 		Tap ("CharacterSelection.selectCharacter 2");
 		Assert.Equal ("lock", StandIn.StateOf (cs.mage.GetComponent<Animator> ()));

@@ -38,6 +38,7 @@ public class LocalizationSelect : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
+        init();
         setStatsText();
 	}
 
