@@ -189,7 +189,7 @@ public class ComboManager : MonoBehaviour
 		{
 			comboLuckMultiplier = 30;
 		}
-		else if(ComboCount == 100)
+		else if(ComboCount >= 100)
 		{
 			comboLuckMultiplier = 50;
 		}
