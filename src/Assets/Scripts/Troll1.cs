@@ -18,6 +18,7 @@ public class Troll1 : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		sprFace = GetComponent<SpriteRenderer>();
+		stopTime += Time.time;
 		yellTime = stopTime + yellAfterTime;
 	}
 	
