@@ -11,8 +11,8 @@ public class PlayJobsTests : GameTest {
 		WarcherGame.currentShieldId = WarcherGame.currentCapeId = WarcherGame.currentMiniSummonId = 0;
 	}
 
-	// A fresh run (as the menu leaves it: the statics a new game resets), the tutorial off, then "Level" until the hero is ready.
-	static Hero Enter(int hero, int level = 1, int mode = WarcherGame.STORY_MODE){
+	// A fresh run (as the menu leaves it: the statics a new game resets), the tutorial off, then "Level" (until the hero is ready).
+	static Hero Enter(int hero, int level = 1, int mode = WarcherGame.STORY_MODE, bool ready = true){
 		WarcherGame.characterSelected = hero;
 		WarcherGame.currentLevel = WarcherGame.initLevel = level;
 		WarcherGame.currentMode = mode;
@@ -31,7 +31,7 @@ public class PlayJobsTests : GameTest {
 		DataManager.Instance.setTutorialOff ();
 		Load ("Level");
 		Hero h = StandIn.All<Hero> ().Single ();
-		for (int i = 0; i < 20 && h.isGettingReady; i++) StandIn.Run (1);
+		for (int i = 0; i < 20 && ready && h.isGettingReady; i++) StandIn.Run (1);
 		return h;
 	}
 
@@ -93,6 +93,12 @@ public class PlayJobsTests : GameTest {
 		Kill (h, s);
 		StandIn.Run (1);
 		Assert.False (shield.activeSelf);
+		// the troll walks in for its stop time from when it comes, then stops
+		Troll1 t = null;
+		for (int i = 0; i < 60 && t == null; i++, StandIn.Run (0.5f)) t = StandIn.All<Troll1> ().FirstOrDefault ();
+		Assert.True (t.GetComponent<Movement> ().allowMove);
+		StandIn.Run (8.5f);
+		Assert.False (t.GetComponent<Movement> ().allowMove);
 		Assert.Empty (StandIn.Errors);
 	}
 
@@ -152,6 +158,11 @@ public class PlayJobsTests : GameTest {
 		float combo = ComboManager.ComboCount;
 		StandIn.Run (1);
 		Assert.True (ComboManager.ComboCount < combo);
+		// a full bar gives the best luck, and so does the next level's bar above it
+		ComboManager.ComboCount = 100;
+		StandIn.Step (1f / 60);
+		Assert.True (ComboManager.ComboCount > 100);
+		Assert.Equal (50, ComboManager.Instance.comboLuckMultiplier);
 		Assert.Empty (StandIn.Errors);
 	}
 
@@ -234,6 +245,22 @@ public class PlayJobsTests : GameTest {
 		Assert.False (LevelManager.Instance.isControlBlocked);
 		StandIn.Run (1);
 		Assert.Equal (WarcherGame.ARROW_FIRE, Shot (h).GetComponent<Arrow> ().arrowTypeId);
+		Assert.Empty (StandIn.Errors);
+	}
+
+	// The seller called (three hero levels on) while Coronya flies off: her flight and the LVL UP banner's go on.
+	[Fact]
+	public void J24_SellerCallStopsNoOtherTween(){
+		Enter (WarcherGame.ARCHER, 1, WarcherGame.STORY_MODE, false);
+		Coronya c = Coronya.Instance;
+		for (int i = 0; i < 900 && StandIn.StateOf (c.GetComponent<Animator> ()) != "CoronyaFlying"; i++) StandIn.Step (1f / 60);
+		StandIn.Run (0.5f);
+		for (int i = 0; i < 3; i++) LvLManager.Instance.increaseXp (100);
+		Assert.True (Seller.seller.isFlying);
+		StandIn.Run (1);
+		Assert.Equal (PopupMessage.popupMsg.fullComboPos.transform.position, PopupMessage.popupMsg.levelUp.transform.position);
+		StandIn.Run (2);
+		Assert.Equal (c.pointUpT.transform.position, c.transform.position);
 		Assert.Empty (StandIn.Errors);
 	}
 

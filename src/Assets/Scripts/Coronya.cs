@@ -305,6 +305,7 @@ public class Coronya : MonoBehaviour {
 							if (transform.position.x > towerHealPos.transform.position.x - .2f) {
 								
 								myAnimator.Play("CoronyaPointing");
+								isHealingTower = false;
 
 								Tower.tower.healTower();
 								StartCoroutine("showHealSprite");
@@ -396,9 +397,6 @@ public class Coronya : MonoBehaviour {
 
 	public void goToSeller () {
 
-		if (iTween.Count(gameObject) > 0)
-			iTween.Stop();
-
 		if (gotoSellerOnce) {
 			return;
 		}
@@ -408,6 +406,9 @@ public class Coronya : MonoBehaviour {
 			return;
 		}
 		
+		if (iTween.Count(gameObject) > 0)
+			iTween.Stop(gameObject);
+
 		gotoSellerOnce = true;
 		soundPlayed = false;
 		isGoingToSeller = true;
@@ -821,7 +822,7 @@ public class Coronya : MonoBehaviour {
 		prepareForRevive();
 
 		if (iTween.Count(gameObject) > 0)
-			iTween.Stop();
+			iTween.Stop(gameObject);
 
 		setViewDirection(0);
 		transform.position = pointUpRight.transform.position;
@@ -879,12 +880,12 @@ public class Coronya : MonoBehaviour {
 
 	public void stopTweensAfterRevive () {
 		if (iTween.Count(gameObject) > 0)
-			iTween.Stop();
+			iTween.Stop(gameObject);
 
 		if (presentBossAfterRevive) {
 			bossWarning ();
 			presentBossAfterRevive = false;
-			bossPresented = false;
+			bossPresented = true;
 		}
 	}
 
