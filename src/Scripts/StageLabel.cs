@@ -16,13 +16,13 @@ public class StageLabel : MonoBehaviour {
 		if(WarcherGame.currentMode == WarcherGame.STORY_MODE){
 			text.text = LocalizationIngame.Instance.getGameModeStr() + " 0" + WarcherGame.currentLevel;
 		}else if(WarcherGame.currentMode == WarcherGame.ARCADE_MODE){
-			text.text = LocalizationIngame.Instance.getGameModeStr() + " 0" + EnemyCreator.enCrt.getWaveCount();
+			text.text = LocalizationIngame.Instance.getGameModeStr() + (EnemyCreator.enCrt.getWaveCount() < 10 ? " 0" : " ") + EnemyCreator.enCrt.getWaveCount();
 		}else if(WarcherGame.currentMode == WarcherGame.BOSS_RUSH_MODE){
 			text.text = LocalizationIngame.Instance.getGameModeStr() + " 0" + WarcherGame.currentLevel;
 		}
 	}
 
 	public void updateWaveNumber() {
-		text.text = LocalizationIngame.Instance.getGameModeStr() + " 0" + EnemyCreator.enCrt.getWaveCount();
+		text.text = LocalizationIngame.Instance.getGameModeStr() + (EnemyCreator.enCrt.getWaveCount() < 10 ? " 0" : " ") + EnemyCreator.enCrt.getWaveCount();
 	}
 }

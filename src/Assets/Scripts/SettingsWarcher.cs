@@ -106,7 +106,9 @@ public class SettingsWarcher : MonoBehaviour {
 		yield return new WaitForSeconds (0.5f);
 		if (DataManager.Instance.getSFXState () == 1) {
 			MusicManager.musicMngr.guiSound.volume = 1f;
-			MusicManager.musicMngr.guiSoundItem.volume = 1f;
+			if (MusicManager.musicMngr.guiSoundItem) {
+				MusicManager.musicMngr.guiSoundItem.volume = 1f;
+			}
 		}
 	}
 	public void refreshToggleLang(){

@@ -549,15 +549,15 @@ public class PauseManager : MonoBehaviour
 
         if (WarcherGame.currentLevel >= WarcherGame.currentMaxLevel && LevelManager.Instance.isSaghotDefeated)
         {
-            StartCoroutine(loadCredits());
+            StartCoroutine("loadCredits");
         }
         else if ( LevelManager.Instance.isLevelEnd )
         {
-            StartCoroutine(coronyaNextLevel());
+            StartCoroutine("coronyaNextLevel");
         }
         else
         {
-            StartCoroutine(showGameOverBtns(9.1f));
+            StartCoroutine("showGameOverBtns", 9.1f);
         }
 
         PopupMessage.popupMsg.towerDestroyed.gameObject.SetActive(false);

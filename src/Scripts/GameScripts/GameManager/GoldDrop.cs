@@ -56,18 +56,22 @@ public class GoldDrop : MonoBehaviour {
 
 		if (Random.Range(1, 101) <= 30) {
 			GameObject fop = getPooledScoreDrop();
+			if (fop == null) return;
 			fop.SetActive(true);
 			fop.transform.position = _position;
 		} else if (ComboManager.Instance.comboLevel == 1) {
 			var fop = getPooledCopperCoin();
+			if (fop == null) return;
 			fop.SetActive(true);
 			fop.transform.position = _position;
 		} else if (ComboManager.Instance.comboLevel == 2) {
 			var fop = getPooledSilverCoin();
+			if (fop == null) return;
 			fop.SetActive(true);
 			fop.transform.position = _position;
 		} else if (ComboManager.Instance.comboLevel == 3) {
 			var fop = getPooledGoldCoin();
+			if (fop == null) return;
 			fop.SetActive(true);
 			fop.transform.position = _position;
 		}
