@@ -122,6 +122,10 @@ public class IngameShop : MonoBehaviour {
 		currentUpgradeLevel_3 = 1;
 		currentUpgradeLevel_4 = 1;
 
+		tier1Max = false;
+		tier2Max = false;
+		tier3Max = false;
+		tier4Max = false;
 	}
 
 	public void setHeroStr() {

@@ -34,6 +34,7 @@ public class EnemyCrow : MonoBehaviour {
 		escape = false;
 		hitted = false;
 		isDead = false;
+		soulCaught = false;
 		GetComponent<Collider2D>().transform.GetComponent<Collider2D>().enabled = true;
 
 		if (!isCrowForRain){

@@ -14,7 +14,7 @@ public class GooglePlayManager : MonoBehaviour {
 	public bool connectToGooglePlayServices() {
 		if (!isConnectedToGooglePlayServices) {
 			Social.localUser.Authenticate(success => {
-				isConnectedToGooglePlayServices = true;
+				isConnectedToGooglePlayServices = success;
 			});
 		}
 

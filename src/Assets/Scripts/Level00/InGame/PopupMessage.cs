@@ -84,6 +84,7 @@ public class PopupMessage : MonoBehaviour {
 
         if(Utils.isCloseToPos(currentHero.transform.position, nextWavePos.transform.position, .3f) && !isBossRushOnPos)
         {
+            isBossRushOnPos = true;
             endBossRushPopup();
         }
 	}
