@@ -183,6 +183,21 @@ public class FlowJobsTests : GameTest {
 		Social.localUser = new LocalUser ();
 	}
 
+	// Saghot down in Boss Rush: the hero's popup flies in, and once there it is sent off (waking Otylea) once
+	[Fact]
+	public void BossRushEndPopupLeavesOnce(){
+		Enter (8, WarcherGame.BOSS_RUSH_MODE);
+		Until (() => MercenaryManager.Instance.mercenaryPopupCanvas.enabled);
+		MercenaryManager.Instance.closePopup ();
+		Until (() => BossOtylea.Instance != null);
+		PopupMessage.popupMsg.showPopup (9);
+		StandIn.Run (0.6f);
+		Assert.True (PopupMessage.popupMsg.IsInvoking ("hideBossRushEnd"));
+		StandIn.Run (3);
+		Assert.False (PopupMessage.popupMsg.IsInvoking ("hideBossRushEnd"));
+		Assert.Empty (StandIn.Errors);
+	}
+
 	[Fact]
 	public void J33_DeveloperKeys(){
 		Enter ();
