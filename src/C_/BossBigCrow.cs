@@ -432,7 +432,7 @@ public class BossBigCrow : MonoBehaviour
 		SoundEffects.Instance.PlayDamage2 ();
 		hitted = true;
 		lastHitTime = Time.time;
-		for (int i = 0; i < _damage; i++) {
+		for (int i = 0; i < _damage && !isDead; i++) {
 			doDamage (1f);
 		}
 	}

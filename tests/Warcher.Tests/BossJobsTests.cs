@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -150,6 +151,31 @@ public class BossJobsTests : GameTest {
 		BossPresentationText.bossText.checkBossLevel ();
 		StandIn.Step (1f / 60);
 		Assert.NotNull (StandIn.All<Boss> ().Single ().gameObject.GetComponent (boss));
+	}
+
+	// J25: a summon hit past the life left kills the boss once: its life stops at 0 (each step below 0 ran the death again)
+	[Theory]
+	[InlineData(1, typeof(BossTroll))] [InlineData(2, typeof(BossBigBat))] [InlineData(3, typeof(BossCalabHead))] [InlineData(7, typeof(BossGiantCalab))]
+	[InlineData(4, typeof(BossDwarf))] [InlineData(5, typeof(BossGiantSpider))] [InlineData(6, typeof(BossBigCrow))]
+	[InlineData(7, typeof(BossDragon))] [InlineData(8, typeof(BossOtylea))] [InlineData(8, typeof(Saghot))]
+	public void SummonHitPastItsLifeKillsTheBossOnce(int level, Type boss){
+		WarcherGame.currentLevel = level;
+		WarcherGame.currentMode = WarcherGame.STORY_MODE;
+		WarcherGame.characterSelected = WarcherGame.ARCHER;
+		Load ("Level");
+		BossPresentationText.bossText.checkBossLevel ();
+		if (boss == typeof(Saghot)) BossPresentationText.bossText.summonSaghot ();
+		if (boss == typeof(BossGiantCalab)) {
+			GameObject g = new GameObject ("BossGiantCalab");
+			foreach (Type t in new[] { typeof(Animator), typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(BoxCollider2D), boss }) g.AddComponent (t);
+			new GameObject ("GiantCalabHand1").transform.parent = g.transform;
+		}
+		StandIn.Step (1f / 60);
+		MonoBehaviour b = StandIn.All<MonoBehaviour> ().Single (c => c.GetType () == boss);
+		boss.GetField ("canBleed", BindingFlags.NonPublic | BindingFlags.Instance).SetValue (b, true);
+		boss.GetMethod ("hitBossWithSummon").Invoke (b, new object[] { 40 });
+		Assert.Equal (0, boss.GetField ("Life", BindingFlags.NonPublic | BindingFlags.Instance).GetValue (b));
+		Assert.Empty (StandIn.Errors);
 	}
 
 	[Fact]

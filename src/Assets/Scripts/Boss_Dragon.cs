@@ -415,7 +415,7 @@ public class BossDragon : MonoBehaviour
         hitted = true;
         lastHitTime = Time.time;
         
-        for (int i = 0; i < _damage; i++)
+        for (int i = 0; i < _damage && !isDead; i++)
         {
             doDamage(1);
         }

@@ -345,7 +345,7 @@ public class BossDwarf : MonoBehaviour
         hitted = true;
         lastHitTime = Time.time;
 
-        for (int i = 0; i < _damage; i++)
+        for (int i = 0; i < _damage && !isDead; i++)
         {
             doDamage(1);
         }

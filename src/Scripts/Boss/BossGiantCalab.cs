@@ -88,7 +88,7 @@ public class BossGiantCalab : MonoBehaviour {
 			anim.enabled = false;
 			sprFace.sprite = sprHit;
 		}
-		for (int i = 0; i < _damage; i++) {
+		for (int i = 0; i < _damage && !isDead; i++) {
 			doDamage (1);
 		}
 		isImmune = true;

@@ -351,7 +351,7 @@ public class BossGiantSpider : MonoBehaviour {
 		SoundEffects.Instance.PlayDamage2 ();
 		hitted = true;
 		lastHitTime = Time.time;
-		for (int i = 0; i < _damage; i++) {
+		for (int i = 0; i < _damage && !isDead; i++) {
 			doDamage (1);
 		}
 	}

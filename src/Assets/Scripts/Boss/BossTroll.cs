@@ -136,7 +136,7 @@ public class BossTroll : MonoBehaviour {
 
         overlayHit.SetActive(true);
 
-        for (int i = 0;i<_damage; i++)
+        for (int i = 0;i<_damage && !isDead; i++)
         {
             doDamage(1f);
         }

@@ -282,7 +282,7 @@ public class BossBigBat : MonoBehaviour {
 
         lastHitTime = Time.time;
 
-        for (int i = 0; i < _damage; i++)
+        for (int i = 0; i < _damage && !isDead; i++)
         {
             doDamage(1f);
         }
