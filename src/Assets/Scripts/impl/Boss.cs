@@ -60,10 +60,7 @@ public class Boss : MonoBehaviour {
 
     public void scareEnemies()
     {
-        if (enemy == null)
-        {
-            enemy = GameObject.FindGameObjectsWithTag("Enemy");
-        }
+        enemy = GameObject.FindGameObjectsWithTag("Enemy");
 
         foreach (GameObject go in enemy)
         {
