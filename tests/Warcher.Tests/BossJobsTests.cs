@@ -165,7 +165,7 @@ public class BossJobsTests : GameTest {
 		Load ("Level");
 		BossPresentationText.bossText.checkBossLevel ();
 		if (boss == typeof(Saghot)) BossPresentationText.bossText.summonSaghot ();
-		if (boss == typeof(BossGiantCalab)) {
+		if (boss == typeof(BossGiantCalab)) {	// no level builds it: put by hand where the bar has its 12 lives
 			GameObject g = new GameObject ("BossGiantCalab");
 			foreach (Type t in new[] { typeof(Animator), typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(BoxCollider2D), boss }) g.AddComponent (t);
 			new GameObject ("GiantCalabHand1").transform.parent = g.transform;
