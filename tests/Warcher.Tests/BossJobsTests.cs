@@ -178,6 +178,24 @@ public class BossJobsTests : GameTest {
 		Assert.Empty (StandIn.Errors);
 	}
 
+	// J25: a rain crow a Soul Catcher orb caught, back from the crow's pool and shot, drops its soul
+	[Fact]
+	public void ReusedRainCrowDropsItsSoul(){
+		Hero h = Fight (6);
+		h.activateSoulCatcher ();
+		StandIn.Run (0.1f);
+		EnemyCrow c = StandIn.All<EnemyCrow> (true).First (x => x.isCrowForRain && !x.gameObject.activeSelf);
+		c.gameObject.SetActive (true);
+		StandIn.Trigger (c.gameObject, GameObject.Find ("Orb1"));
+		Assert.False (c.gameObject.activeSelf);
+		c.gameObject.SetActive (true);
+		int souls = StandIn.All<Soul> ().Count;
+		Shoot (c.gameObject).gameObject.SetActive (false);
+		StandIn.Run (0.3f);
+		Assert.Equal (souls + 1, StandIn.All<Soul> ().Count);
+		Assert.Empty (StandIn.Errors);
+	}
+
 	[Fact]
 	public void BossBleedsOnlyWhileVulnerable(){
 		Fight (1);
