@@ -305,6 +305,26 @@ public class PlayJobsTests : GameTest {
 		Assert.Equal (1, SoulCatcherManager.Instance.getSoulCatched ());
 		Assert.Empty (StandIn.Errors);
 	}
+
+	// A summon cast with no enemy on screen still ends: the strike stops, the wizard is free again, the summon is gone.
+	[Theory]
+	[InlineData (1, "SummonJaghon(Clone)")]
+	[InlineData (2, "SummonGharia(Clone)")]
+	[InlineData (3, "SummonDeath(Clone)")]
+	public void J25_SummonWithNoEnemiesEnds(int id, string cast){
+		Hero h = Enter (WarcherGame.WIZARD);
+		EnemyCreator.SpawnEnemies = false;
+		foreach (Enemy e in StandIn.All<Enemy> ()) e.gameObject.SetActive (false);
+		Wizard.wiz.currentSummonId = WarcherGame.WIZARD_SS_LEVEL = id;
+		SoulStrike.haveSoulStrike = true;
+		StandIn.All<SoulStrikeButton> ().Single ().activateSoulStrike ();
+		Assert.NotNull (GameObject.Find (cast));
+		StandIn.Run (3);
+		Assert.False (h.isDoingSS);
+		Assert.False (LevelManager.Instance.isControlBlocked);
+		Assert.Null (GameObject.Find (cast));
+		Assert.Empty (StandIn.Errors);
+	}
 	[Fact]
 	public void J26_Mercenaries(){
 		DataManager.Instance.setData (DataManager.SOUL_POINTS, 30);

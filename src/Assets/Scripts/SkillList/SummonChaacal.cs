@@ -14,7 +14,7 @@ public class SummonGharia : MonoBehaviour {
 
 
 	private		float 						speedY =  0.2f;
-	private 	bool 						SSstopped = true;
+	private 	bool 						SSstopped = false;
 
 	void Awake () {
 		summonGharia = this;

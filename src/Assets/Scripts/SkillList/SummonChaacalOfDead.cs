@@ -9,7 +9,7 @@ public class SummonDeath : MonoBehaviour {
 	private			Transform 			blackBackground;
 
 	private			float speedY =  0.2f;
-	private 		bool SSstopped = true;
+	private 		bool SSstopped = false;
 
 	void Awake () {
 		summonDeath = this;

@@ -11,7 +11,7 @@ public class SummonJaghon : MonoBehaviour {
 
 
 	private		float 						speedY =  0.2f;
-	private 	bool 						SSstopped = true;
+	private 	bool 						SSstopped = false;
 
 	void Awake () {
 		summonJaghon = this;
