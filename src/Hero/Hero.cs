@@ -580,7 +580,7 @@ public class Hero : MonoBehaviour {
 
 	private void hasDied(){
 
-		if(isDefeated){
+		if(isDead || isDefeated){
 			return;
 		}
 
@@ -597,7 +597,7 @@ public class Hero : MonoBehaviour {
 
 	public void HeroDefeated(){
 
-		if(isDead){
+		if(isDead || isDefeated){
 			return;
 		}
 

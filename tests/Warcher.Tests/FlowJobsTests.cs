@@ -124,6 +124,22 @@ public class FlowJobsTests : GameTest {
 		Assert.Equal ("Level", SceneManager.GetActiveScene ().name);
 	}
 
+	// The hero falls (hearts) or is defeated (tower) once: a clip played after it isn't forced back each frame.
+	[Theory]
+	[InlineData (false, "archerDeath1")]
+	[InlineData (true, "archerDefeated")]
+	public void J28_HeroFallsOnce(bool tower, string clip){
+		Hero h = Enter ();
+		Ready (h);
+		if (tower) for (int i = 0; i < 15; i++) ResistManager.Instance.damageTower (1);
+		else Die (h);
+		StandIn.Run (0.5f);
+		Assert.Equal (clip, StandIn.StateOf (h.anim));
+		h.playAnim ("archerIdle1");
+		StandIn.Step (1f / 60);
+		Assert.Equal ("archerIdle1", StandIn.StateOf (h.anim));
+	}
+
 	[Fact]
 	public void J29_FinishLevel(){
 		Hero h = Enter ();
