@@ -888,8 +888,11 @@ public class Hero : MonoBehaviour {
 
 			for(int i=0; i < renderers.Length; i++){
 				try{
+					if(renderers[i].sprite.name == renderers[i].name + "_" + currentOutfit){
+						continue;
+					}
 					renderers[i].sprite = Sprite.Create(newTexture, renderers[i].sprite.rect, new Vector2(outfitPivotX, outfitPivotY), 16);
-					renderers[i].sprite.name = renderers[i].name + "_sprite";
+					renderers[i].sprite.name = renderers[i].name + "_" + currentOutfit;
 					renderers[i].material.mainTexture = newTexture;
 					renderers[i].material.shader = Shader.Find("Sprites/Default");
 				} catch ( System.Exception e) {

@@ -55,6 +55,9 @@ public class LevelJobsTests : GameTest {
 			Assert.True (PauseManager.pauseMngr.LevelName.enabled);
 			StandIn.Run (1);
 			Assert.Equal (outfits [i], h.GetComponent<SpriteRenderer> ().material.mainTexture.name);
+			Sprite skin = h.GetComponent<SpriteRenderer> ().sprite;
+			StandIn.Step (1f / 60);
+			Assert.Same (skin, h.GetComponent<SpriteRenderer> ().sprite);
 			Assert.InRange (On (ResistManager.Instance.blockList), 2, 14);
 			Assert.Equal (0, On (LifeManager.lifeMngr.lifeList));
 			StandIn.Run (2.5f);
