@@ -396,7 +396,8 @@ public static partial class Scenes {
 		Obj ("MiniSummonPos", w.transform).transform.localPosition = new Vector3 (-1, 1, 0);
 		SpellPool pool = Add<SpellPool> ("SpellPool", w.transform);
 		SpellPoolEffect fx = Add<SpellPoolEffect> ("SpellPoolEffect", w.transform);
-		pool.spell = pool.spellBeam = LvSpell ("Spell", s => {});
+		pool.spell = LvSpell ("Spell", s => {});
+		pool.spellBeam = LvSpell ("SpellBeam", s => {});
 		pool.spellBig = LvSpell ("SpellBig", s => { s.hitPower = 3; s.xForce = 400; });
 		pool.spellDoubleaA = LvSpell ("SpellDoubleA", s => s.isDoubleUp = true);
 		fx.spellDoubleB = LvSpell ("SpellDoubleB", s => s.isDoubleDown = true);

@@ -186,6 +186,9 @@ public class LevelJobsTests : GameTest {
 		Assert.True (e.hitted);
 		StandIn.Run (0.3f);
 		Assert.False (s.gameObject.activeSelf);
+		// the killer beam (bought in the shop): its own spells pooled
+		SpellPool.spPool.changeSpellType (WarcherGame.SPELL_BEAM);
+		Assert.Equal ("SpellBeam(Clone)", SpellPool.spPool.getPooledSpell ().name);
 		Assert.Empty (StandIn.Errors);
 	}
 

@@ -95,7 +95,7 @@ public class SpellPool : MonoBehaviour
 			}
 			else if (WarcherGame.currentSpellId == WarcherGame.SPELL_BEAM)
 			{
-				gameObject = UnityEngine.Object.Instantiate<GameObject>(this.spell);
+				gameObject = UnityEngine.Object.Instantiate<GameObject>(this.spellBeam);
 			}
 			else
 			{
