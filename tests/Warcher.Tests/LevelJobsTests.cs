@@ -186,9 +186,12 @@ public class LevelJobsTests : GameTest {
 		Assert.True (e.hitted);
 		StandIn.Run (0.3f);
 		Assert.False (s.gameObject.activeSelf);
-		// the killer beam (bought in the shop): its own spells pooled
+		// the killer beam (bought in the shop): its own spells pooled; a tap fires it, then it waits its delay
 		SpellPool.spPool.changeSpellType (WarcherGame.SPELL_BEAM);
 		Assert.Equal ("SpellBeam(Clone)", SpellPool.spPool.getPooledSpell ().name);
+		StandIn.Run (0.5f);
+		Tap ();
+		Assert.True (SpellKillerBeam.killerBeam.isDelay);
 		Assert.Empty (StandIn.Errors);
 	}
 

@@ -66,6 +66,7 @@ public class SpellKillerBeam : MonoBehaviour
 			return;
 		}
 		this.isDelay = true;
+		this.lastFireTime = Time.time;
 		this.canFire = true;
 		base.StartCoroutine("stopFire");
 	}
