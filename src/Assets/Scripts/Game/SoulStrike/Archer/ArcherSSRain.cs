@@ -88,6 +88,7 @@ public class ArcherSSRain : MonoBehaviour {
 		SSstopped=true;
 		hero.deactivateSoulStrike();
 		reset();
+		Destroy(gameObject);
 	}
 	
 	public void MoveSpawner()
