@@ -46,6 +46,10 @@ public class MercenaryMino : MonoBehaviour {
 	}
 
 	public void attack () {
+		if (isLeaving) {
+			return;
+		}
+
 		if (ingameShop.GetComponent<IngameShop>().isShopOpen || hero.isDead || hero.isDefeated) {
 			Invoke("attack", restTime);
 		}
