@@ -33,7 +33,7 @@ public class Wizard : MonoBehaviour {
 	{
 		Vector3 pos = magicSource.transform.position;
 		pos.z = -10f;
-		magicSpark.transform.position = magicSource.transform.position;
+		magicSpark.transform.position = pos;
 	}
 
 	public Vector3 getMagicSourcePos()
