@@ -108,6 +108,13 @@ public class SpellPool : MonoBehaviour
 
 	private void clearList()
 	{
+		foreach (GameObject gameObject in this.spellList)
+		{
+			if (!gameObject.activeInHierarchy)
+			{
+				UnityEngine.Object.Destroy(gameObject);
+			}
+		}
 		this.spellList.Clear();
 	}
 

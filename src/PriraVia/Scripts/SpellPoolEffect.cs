@@ -103,7 +103,17 @@ public class SpellPoolEffect : MonoBehaviour
 
 	private void clearList()
 	{
-		this.effectList.Clear();
+		foreach (List<GameObject> list in new List<GameObject>[] { this.effectList, this.effectListCrossA, this.effectListCrossB, this.effectListCrossC, this.effectListCrossD })
+		{
+			foreach (GameObject gameObject in list)
+			{
+				if (!gameObject.activeInHierarchy)
+				{
+					UnityEngine.Object.Destroy(gameObject);
+				}
+			}
+			list.Clear();
+		}
 	}
 
 	public void changeSpellType(int _spellType)

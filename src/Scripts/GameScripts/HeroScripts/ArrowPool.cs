@@ -76,6 +76,11 @@ public class ArrowPool : MonoBehaviour {
 	}
 
 	private void clearList() {
+		foreach (GameObject ari in arrowList) {
+			if (!ari.activeInHierarchy) {
+				Destroy(ari);
+			}
+		}
 		arrowList.Clear();
 	}
 

@@ -52,6 +52,11 @@ public class ArrowPoolEffects : MonoBehaviour {
 	}
 
 	private void clearList() {
+		foreach (GameObject eff in effectList) {
+			if (!eff.activeInHierarchy) {
+				Destroy(eff);
+			}
+		}
 		effectList.Clear();
 	}
 
