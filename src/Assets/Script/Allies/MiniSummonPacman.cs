@@ -109,6 +109,7 @@ public class MiniSummonPacman : MonoBehaviour {
 			setColliderToHunt ();
 			returnToHero ();
 			GetComponent<Rigidbody2D> ().velocity = Vector2.zero;
+			StopCoroutine ("searchEnemy");
 			StartCoroutine ("searchEnemy");
 		}
 
@@ -116,6 +117,7 @@ public class MiniSummonPacman : MonoBehaviour {
 			setColliderToHunt ();
 			returnToHero ();
 			GetComponent<Rigidbody2D> ().velocity = Vector2.zero;
+			StopCoroutine ("searchEnemy");
 			StartCoroutine ("searchEnemy");
 		}
 	}
