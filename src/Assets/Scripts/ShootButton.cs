@@ -106,14 +106,15 @@ public class ShootButton : MonoBehaviour {
 			Shooter.shtr.toShooting (shootEv);
 			shotV = true;
 		} else if (shtEnd) {
-			if (!btnBows.HitTest (Input.mousePosition)) {
-				return;
-			}
 			btnBows1.color = curCol;
 			btnBows2.color = curCol;
 			btnBows3.color = curCol;
 			btnBows4.color = curCol;
 			btnBows5.color = curCol;
+			if (!btnBows.HitTest (Input.mousePosition)) {
+				shotV = false;
+				return;
+			}
 			if (shotV == true && Shooter.shtr == null) {
 				GameObject.FindWithTag ("Hero").GetComponent<Hero> ().attack ();
 				shotV = false;

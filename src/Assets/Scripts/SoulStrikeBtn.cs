@@ -72,10 +72,10 @@ public class SoulStrikeBtn : MonoBehaviour
 					isReady = false;
 				}
 			}
-			if(isTchEnd){
-				soulStrk.color = curCol;
-				isReleased = true;
-			}
+		}
+		if(isTchEnd){
+			soulStrk.color = curCol;
+			isReleased = true;
 		}
 	}
 

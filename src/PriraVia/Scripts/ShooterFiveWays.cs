@@ -33,11 +33,13 @@ public class ShooterFiveWays : MonoBehaviour
 
 	public void ShootOnDrag()
 	{
+		this.mouseY = Input.mousePosition.y;
 		Shooter.shtr.toShooting(this.mouseY);
 	}
 
 	public void ShootOnPointerDown()
 	{
+		this.mouseY = Input.mousePosition.y;
 		Shooter.shtr.toShooting(this.mouseY);
 	}
 }
