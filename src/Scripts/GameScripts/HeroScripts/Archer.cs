@@ -22,7 +22,7 @@ public class Archer : MonoBehaviour {
 	public void changeSkin() {
 		SpriteRenderer[] srArr = GetComponents<SpriteRenderer>();
 
-		Texture2D tex = Resources.Load("archerSpr2", typeof(Texture2D)) as Texture2D;
+		Texture2D tex = Resources.Load(activeSkin, typeof(Texture2D)) as Texture2D;
 
 		for (int i = 0; i < srArr.Length; i++) {
 			try {
