@@ -217,7 +217,9 @@ public class Hero : MonoBehaviour {
 
 		AchievementManager.Instance.addPropertyVal(AchievementManager.ACH_USE_SS , 1);
 
-		if(WarcherGame.ARCHER_SS_LEVEL == 3 || WarcherGame.WIZARD_SS_LEVEL == 3 || WarcherGame.KNIGHT_SS_LEVEL == 3){
+		if((WarcherGame.characterSelected == WarcherGame.ARCHER && WarcherGame.ARCHER_SS_LEVEL == 3)
+			|| (WarcherGame.characterSelected == WarcherGame.WIZARD && WarcherGame.WIZARD_SS_LEVEL == 3)
+			|| (WarcherGame.characterSelected == WarcherGame.KNIGHT && WarcherGame.KNIGHT_SS_LEVEL == 3)){
 			AchievementManager.Instance.addPropertyVal(AchievementManager.ACH_USE_SS3 , 1);
 		}
 	
