@@ -217,7 +217,9 @@ public class Hero : MonoBehaviour {
 
 		AchievementManager.Instance.addPropertyVal(AchievementManager.ACH_USE_SS , 1);
 
-		if(WarcherGame.ARCHER_SS_LEVEL == 3 || WarcherGame.WIZARD_SS_LEVEL == 3 || WarcherGame.KNIGHT_SS_LEVEL == 3){
+		if((WarcherGame.characterSelected == WarcherGame.ARCHER && WarcherGame.ARCHER_SS_LEVEL == 3)
+			|| (WarcherGame.characterSelected == WarcherGame.WIZARD && WarcherGame.WIZARD_SS_LEVEL == 3)
+			|| (WarcherGame.characterSelected == WarcherGame.KNIGHT && WarcherGame.KNIGHT_SS_LEVEL == 3)){
 			AchievementManager.Instance.addPropertyVal(AchievementManager.ACH_USE_SS3 , 1);
 		}
 	
@@ -580,7 +582,7 @@ public class Hero : MonoBehaviour {
 
 	private void hasDied(){
 
-		if(isDefeated){
+		if(isDead || isDefeated){
 			return;
 		}
 
@@ -597,7 +599,7 @@ public class Hero : MonoBehaviour {
 
 	public void HeroDefeated(){
 
-		if(isDead){
+		if(isDead || isDefeated){
 			return;
 		}
 
@@ -888,8 +890,11 @@ public class Hero : MonoBehaviour {
 
 			for(int i=0; i < renderers.Length; i++){
 				try{
+					if(renderers[i].sprite.name == renderers[i].name + "_" + currentOutfit){
+						continue;
+					}
 					renderers[i].sprite = Sprite.Create(newTexture, renderers[i].sprite.rect, new Vector2(outfitPivotX, outfitPivotY), 16);
-					renderers[i].sprite.name = renderers[i].name + "_sprite";
+					renderers[i].sprite.name = renderers[i].name + "_" + currentOutfit;
 					renderers[i].material.mainTexture = newTexture;
 					renderers[i].material.shader = Shader.Find("Sprites/Default");
 				} catch ( System.Exception e) {

@@ -55,6 +55,9 @@ public class LevelJobsTests : GameTest {
 			Assert.True (PauseManager.pauseMngr.LevelName.enabled);
 			StandIn.Run (1);
 			Assert.Equal (outfits [i], h.GetComponent<SpriteRenderer> ().material.mainTexture.name);
+			Sprite skin = h.GetComponent<SpriteRenderer> ().sprite;
+			StandIn.Step (1f / 60);
+			Assert.Same (skin, h.GetComponent<SpriteRenderer> ().sprite);
 			Assert.InRange (On (ResistManager.Instance.blockList), 2, 14);
 			Assert.Equal (0, On (LifeManager.lifeMngr.lifeList));
 			StandIn.Run (2.5f);
@@ -183,6 +186,12 @@ public class LevelJobsTests : GameTest {
 		Assert.True (e.hitted);
 		StandIn.Run (0.3f);
 		Assert.False (s.gameObject.activeSelf);
+		// the killer beam (bought in the shop): its own spells pooled; a tap fires it, then it waits its delay
+		SpellPool.spPool.changeSpellType (WarcherGame.SPELL_BEAM);
+		Assert.Equal ("SpellBeam(Clone)", SpellPool.spPool.getPooledSpell ().name);
+		StandIn.Run (0.5f);
+		Tap ();
+		Assert.True (SpellKillerBeam.killerBeam.isDelay);
 		Assert.Empty (StandIn.Errors);
 	}
 

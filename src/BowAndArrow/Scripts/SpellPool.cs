@@ -95,7 +95,7 @@ public class SpellPool : MonoBehaviour
 			}
 			else if (WarcherGame.currentSpellId == WarcherGame.SPELL_BEAM)
 			{
-				gameObject = UnityEngine.Object.Instantiate<GameObject>(this.spell);
+				gameObject = UnityEngine.Object.Instantiate<GameObject>(this.spellBeam);
 			}
 			else
 			{
@@ -108,6 +108,13 @@ public class SpellPool : MonoBehaviour
 
 	private void clearList()
 	{
+		foreach (GameObject gameObject in this.spellList)
+		{
+			if (!gameObject.activeInHierarchy)
+			{
+				UnityEngine.Object.Destroy(gameObject);
+			}
+		}
 		this.spellList.Clear();
 	}
 
