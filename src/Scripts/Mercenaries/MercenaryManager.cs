@@ -72,7 +72,7 @@ public class MercenaryManager : MonoBehaviour {
         IngameMenuManager.Instance.activateEventSystem(true);
 		mercenaryPopupCanvas.enabled = true;
 		setUpPopup();
-		IngameBackSys.Instance.addMenu (6);
+		IngameBackSys.Instance.addMenu (IngameBackSys.MERCENARYS);
 	}
 
 	public IEnumerator showPopupDelay () {
@@ -113,13 +113,13 @@ public class MercenaryManager : MonoBehaviour {
         int hireCost = 40;
 
         switch ( currentMercenary ) {
-            case 1:
+            case WarcherGame.MERCENARY_A:
                 hireCost = hireCostA;
                 break;
-            case 2:
+            case WarcherGame.MERCENARY_B:
                 hireCost = hireCostB;
                 break;
-            case 3:
+            case WarcherGame.MERCENARY_C:
                 hireCost = hireCostC;
                 break;
         }
