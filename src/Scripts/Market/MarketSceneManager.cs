@@ -65,7 +65,7 @@ public class MarketSceneManager : MonoBehaviour {
 
 	public void loadMainMenu () {
 		WarcherGame.showAnimIntro = false;
-		StartCoroutine (LoadSceneAsync("MenuScene"));
+		StartCoroutine (LoadSceneAsync(GameScenes.MAIN_MENU_S));
 	}
 
     public IEnumerator LoadSceneAsync(string _scene) {
