@@ -230,7 +230,7 @@ public class Saghot : MonoBehaviour
 
 	public void dropChest()
 	{
-		Transform heroChest = Instantiate(chest) as Transform;
+		Transform heroChest = Instantiate(chest);
 		heroChest.transform.position = transform.position;
 		gameObject.SetActive(false);
 	}
