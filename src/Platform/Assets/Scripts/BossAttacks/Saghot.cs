@@ -247,7 +247,7 @@ public class Saghot : MonoBehaviour
 	{
 		isPresenting = true;
 		flyToPos();
-		BossLifeManager.Instance.setBossLife(1);
+		BossLifeManager.Instance.setBossLife(WarcherGame.BOSS_SAGHOT);
 		StartCoroutine(setReady());
 	}
 
