@@ -93,35 +93,34 @@ public class SpellKillerBeam : MonoBehaviour
 			this.middle.transform.parent = base.transform;
 			this.middle.transform.localPosition = Vector2.zero;
 		}
-		float num = 20f;
-		float num2 = num;
+		float beamLength = 20f;
 		Vector2 direction = base.transform.right;
-		RaycastHit2D raycastHit2D = Physics2D.Raycast(base.transform.position, direction, num);
-		if (raycastHit2D.collider != null)
+		RaycastHit2D hit = Physics2D.Raycast(base.transform.position, direction, beamLength);
+		if (hit.collider != null)
 		{
-			if (raycastHit2D.collider.GetComponent<Enemy>())
+			if (hit.collider.GetComponent<Enemy>())
 			{
 				this.hitIsEnemy = true;
 			}
-			else if (raycastHit2D.collider.GetComponent<Digger>())
+			else if (hit.collider.GetComponent<Digger>())
 			{
 				this.hitIsEnemy = true;
 			}
-			else if (raycastHit2D.collider.GetComponent<Jumper>())
+			else if (hit.collider.GetComponent<Jumper>())
 			{
 				this.hitIsEnemy = true;
 			}
-			else if (raycastHit2D.collider.GetComponent<EnemyBitRunner>())
+			else if (hit.collider.GetComponent<EnemyBitRunner>())
 			{
 				this.hitIsEnemy = true;
 			}
-			else if (raycastHit2D.collider.GetComponent<BalloonDropEnemy>())
+			else if (hit.collider.GetComponent<BalloonDropEnemy>())
 			{
 				this.hitIsEnemy = true;
 			}
-			else if (raycastHit2D.collider.GetComponent<BossTroll>())
+			else if (hit.collider.GetComponent<BossTroll>())
 			{
-				num2 = Vector2.Distance(raycastHit2D.point, base.transform.position);
+				beamLength = Vector2.Distance(hit.point, base.transform.position);
 				if (this.end == null)
 				{
 					this.end = UnityEngine.Object.Instantiate<GameObject>(this.laserEnd);
@@ -133,7 +132,7 @@ public class SpellKillerBeam : MonoBehaviour
 			{
 				this.hitIsEnemy = false;
 			}
-			if (raycastHit2D.collider.GetComponent<Seller>() && Seller.seller.canSell)
+			if (hit.collider.GetComponent<Seller>() && Seller.seller.canSell)
 			{
 				Seller.seller.arrowHit();
 				Seller.seller.stop();
@@ -141,7 +140,7 @@ public class SpellKillerBeam : MonoBehaviour
 			}
 			if (this.hitIsEnemy)
 			{
-				num2 = Vector2.Distance(raycastHit2D.point, base.transform.position);
+				beamLength = Vector2.Distance(hit.point, base.transform.position);
 				if (this.end == null)
 				{
 					this.end = UnityEngine.Object.Instantiate<GameObject>(this.laserEnd);
@@ -154,12 +153,12 @@ public class SpellKillerBeam : MonoBehaviour
 		{
 			UnityEngine.Object.Destroy(this.end);
 		}
-		float x = this.start.GetComponent<Renderer>().bounds.size.x;
-		this.middle.transform.localScale = new Vector3(num2 - x, this.middle.transform.localScale.y, this.middle.transform.localScale.z);
-		this.middle.transform.localPosition = new Vector2(num2 / 2f, 0f);
+		float startWidth = this.start.GetComponent<Renderer>().bounds.size.x;
+		this.middle.transform.localScale = new Vector3(beamLength - startWidth, this.middle.transform.localScale.y, this.middle.transform.localScale.z);
+		this.middle.transform.localPosition = new Vector2(beamLength / 2f, 0f);
 		if (this.end != null)
 		{
-			this.end.transform.localPosition = new Vector3(num2 - 0.2f, 0f, -1f);
+			this.end.transform.localPosition = new Vector3(beamLength - 0.2f, 0f, -1f);
 		}
 	}
 }
