@@ -60,43 +60,43 @@ public class SpellPoolEffect : MonoBehaviour
 	{
 		for (int i = 0; i < this.totalEffects; i++)
 		{
-			GameObject gameObject;
+			GameObject effect;
 			if (WarcherGame.currentSpellId == WarcherGame.SPELL_BLACK_HOLE)
 			{
-				gameObject = UnityEngine.Object.Instantiate<GameObject>(this.spellBlackHole);
+				effect = UnityEngine.Object.Instantiate<GameObject>(this.spellBlackHole);
 			}
 			else if (WarcherGame.currentSpellId == WarcherGame.SPELL_ENERGY)
 			{
-				gameObject = UnityEngine.Object.Instantiate<GameObject>(this.spellEnergy);
+				effect = UnityEngine.Object.Instantiate<GameObject>(this.spellEnergy);
 			}
 			else if (WarcherGame.currentSpellId == WarcherGame.SPELL_CROSS)
 			{
-				GameObject gameObject2 = UnityEngine.Object.Instantiate<GameObject>(this.spellCrossA);
-				gameObject2.SetActive(false);
-				this.effectListCrossA.Add(gameObject2);
-				GameObject gameObject3 = UnityEngine.Object.Instantiate<GameObject>(this.spellCrossB);
-				gameObject3.SetActive(false);
-				this.effectListCrossB.Add(gameObject3);
-				GameObject gameObject4 = UnityEngine.Object.Instantiate<GameObject>(this.spellCrossC);
-				gameObject4.SetActive(false);
-				this.effectListCrossC.Add(gameObject4);
-				GameObject gameObject5 = UnityEngine.Object.Instantiate<GameObject>(this.spellCrossD);
-				gameObject5.SetActive(false);
-				this.effectListCrossD.Add(gameObject5);
-				gameObject = UnityEngine.Object.Instantiate<GameObject>(this.spellCrossA);
+				GameObject crossA = UnityEngine.Object.Instantiate<GameObject>(this.spellCrossA);
+				crossA.SetActive(false);
+				this.effectListCrossA.Add(crossA);
+				GameObject crossB = UnityEngine.Object.Instantiate<GameObject>(this.spellCrossB);
+				crossB.SetActive(false);
+				this.effectListCrossB.Add(crossB);
+				GameObject crossC = UnityEngine.Object.Instantiate<GameObject>(this.spellCrossC);
+				crossC.SetActive(false);
+				this.effectListCrossC.Add(crossC);
+				GameObject crossD = UnityEngine.Object.Instantiate<GameObject>(this.spellCrossD);
+				crossD.SetActive(false);
+				this.effectListCrossD.Add(crossD);
+				effect = UnityEngine.Object.Instantiate<GameObject>(this.spellCrossA);
 			}
 			else if (WarcherGame.currentSpellId == WarcherGame.SPELL_DOUBLE)
 			{
-				gameObject = UnityEngine.Object.Instantiate<GameObject>(this.spellDoubleB);
+				effect = UnityEngine.Object.Instantiate<GameObject>(this.spellDoubleB);
 			}
 			else
 			{
-				gameObject = null;
+				effect = null;
 			}
-			if (gameObject != null)
+			if (effect != null)
 			{
-				gameObject.SetActive(false);
-				this.effectList.Add(gameObject);
+				effect.SetActive(false);
+				this.effectList.Add(effect);
 			}
 		}
 	}
@@ -105,11 +105,11 @@ public class SpellPoolEffect : MonoBehaviour
 	{
 		foreach (List<GameObject> list in new List<GameObject>[] { this.effectList, this.effectListCrossA, this.effectListCrossB, this.effectListCrossC, this.effectListCrossD })
 		{
-			foreach (GameObject gameObject in list)
+			foreach (GameObject effect in list)
 			{
-				if (!gameObject.activeInHierarchy)
+				if (!effect.activeInHierarchy)
 				{
-					UnityEngine.Object.Destroy(gameObject);
+					UnityEngine.Object.Destroy(effect);
 				}
 			}
 			list.Clear();
