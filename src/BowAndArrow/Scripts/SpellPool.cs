@@ -60,59 +60,59 @@ public class SpellPool : MonoBehaviour
 		for (int i = 0; i < this.totSpells; i++)
 		{
 			this.totSpells = this.totSpellsDef;
-			GameObject gameObject;
+			GameObject pooledSpell;
 			if (WarcherGame.currentSpellId == WarcherGame.SPELL_BIG)
 			{
-				gameObject = UnityEngine.Object.Instantiate<GameObject>(this.spellBig);
+				pooledSpell = UnityEngine.Object.Instantiate<GameObject>(this.spellBig);
 			}
 			else if (WarcherGame.currentSpellId == WarcherGame.SPELL_DOUBLE)
 			{
-				gameObject = UnityEngine.Object.Instantiate<GameObject>(this.spellDoubleaA);
+				pooledSpell = UnityEngine.Object.Instantiate<GameObject>(this.spellDoubleaA);
 			}
 			else if (WarcherGame.currentSpellId == WarcherGame.SPELL_WAVE)
 			{
-				gameObject = UnityEngine.Object.Instantiate<GameObject>(this.spellWave);
+				pooledSpell = UnityEngine.Object.Instantiate<GameObject>(this.spellWave);
 			}
 			else if (WarcherGame.currentSpellId == WarcherGame.SPELL_BLACK_HOLE)
 			{
-				gameObject = UnityEngine.Object.Instantiate<GameObject>(this.spellBlackHole);
+				pooledSpell = UnityEngine.Object.Instantiate<GameObject>(this.spellBlackHole);
 			}
 			else if (WarcherGame.currentSpellId == WarcherGame.SPELL_CROSS)
 			{
-				gameObject = UnityEngine.Object.Instantiate<GameObject>(this.spellCross);
+				pooledSpell = UnityEngine.Object.Instantiate<GameObject>(this.spellCross);
 			}
 			else if (WarcherGame.currentSpellId == WarcherGame.SPELL_BUBBLE)
 			{
-				gameObject = UnityEngine.Object.Instantiate<GameObject>(this.spellBubble);
+				pooledSpell = UnityEngine.Object.Instantiate<GameObject>(this.spellBubble);
 			}
 			else if (WarcherGame.currentSpellId == WarcherGame.SPELL_TORNADO)
 			{
-				gameObject = UnityEngine.Object.Instantiate<GameObject>(this.spellTornado);
+				pooledSpell = UnityEngine.Object.Instantiate<GameObject>(this.spellTornado);
 			}
 			else if (WarcherGame.currentSpellId == WarcherGame.SPELL_ENERGY)
 			{
-				gameObject = UnityEngine.Object.Instantiate<GameObject>(this.spellEnergy);
+				pooledSpell = UnityEngine.Object.Instantiate<GameObject>(this.spellEnergy);
 			}
 			else if (WarcherGame.currentSpellId == WarcherGame.SPELL_BEAM)
 			{
-				gameObject = UnityEngine.Object.Instantiate<GameObject>(this.spellBeam);
+				pooledSpell = UnityEngine.Object.Instantiate<GameObject>(this.spellBeam);
 			}
 			else
 			{
-				gameObject = UnityEngine.Object.Instantiate<GameObject>(this.spell);
+				pooledSpell = UnityEngine.Object.Instantiate<GameObject>(this.spell);
 			}
-			gameObject.SetActive(false);
-			this.spellList.Add(gameObject);
+			pooledSpell.SetActive(false);
+			this.spellList.Add(pooledSpell);
 		}
 	}
 
 	private void clearList()
 	{
-		foreach (GameObject gameObject in this.spellList)
+		foreach (GameObject pooledSpell in this.spellList)
 		{
-			if (!gameObject.activeInHierarchy)
+			if (!pooledSpell.activeInHierarchy)
 			{
-				UnityEngine.Object.Destroy(gameObject);
+				UnityEngine.Object.Destroy(pooledSpell);
 			}
 		}
 		this.spellList.Clear();
