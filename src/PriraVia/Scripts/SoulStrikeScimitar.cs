@@ -9,8 +9,8 @@ public class SoulStrikeScimitar : MonoBehaviour
 
 	private void Start()
 	{
-		GameObject gameObject = GameObject.FindWithTag("Hero");
-		this.hero = gameObject.GetComponent<Hero>();
+		GameObject heroObj = GameObject.FindWithTag("Hero");
+		this.hero = heroObj.GetComponent<Hero>();
 	}
 
 	public void attack()
