@@ -43,7 +43,7 @@ public class SpellPool : MonoBehaviour
 	{
 		this.spellList = new List<GameObject>();
 		this.totSpells = this.totSpellsDef;
-		if (WarcherGame.currentLevel == 1)
+		if (WarcherGame.currentLevel == WarcherGame.LEVEL_1)
 		{
 			WarcherGame.currentSpellId = WarcherGame.SPELL_DEFA;
 		}

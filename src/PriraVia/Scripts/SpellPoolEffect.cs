@@ -44,7 +44,7 @@ public class SpellPoolEffect : MonoBehaviour
 		this.effectListCrossB = new List<GameObject>();
 		this.effectListCrossC = new List<GameObject>();
 		this.effectListCrossD = new List<GameObject>();
-		if (WarcherGame.currentLevel == 1)
+		if (WarcherGame.currentLevel == WarcherGame.LEVEL_1)
 		{
 			WarcherGame.currentSpellId = WarcherGame.SPELL_DEFA;
 		}
