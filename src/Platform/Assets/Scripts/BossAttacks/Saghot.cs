@@ -230,7 +230,7 @@ public class Saghot : MonoBehaviour
 
 	public void dropChest()
 	{
-		Transform heroChest = Instantiate(chest) as Transform;
+		Transform heroChest = Instantiate(chest);
 		heroChest.transform.position = transform.position;
 		gameObject.SetActive(false);
 	}
@@ -247,7 +247,7 @@ public class Saghot : MonoBehaviour
 	{
 		isPresenting = true;
 		flyToPos();
-		BossLifeManager.Instance.setBossLife(1);
+		BossLifeManager.Instance.setBossLife(WarcherGame.BOSS_SAGHOT);
 		StartCoroutine(setReady());
 	}
 
