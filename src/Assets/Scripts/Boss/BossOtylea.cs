@@ -606,7 +606,7 @@ public class BossOtylea : MonoBehaviour {
     {
         for (int i = 0;i < totObjs; i++)
         {
-            GameObject obj = Instantiate(objToThrow) as GameObject;
+            GameObject obj = Instantiate(objToThrow);
 
             
 

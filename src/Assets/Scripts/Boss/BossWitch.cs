@@ -65,7 +65,7 @@ public class BossWitch : MonoBehaviour {
     {
         for (int i = 0; i < totObjs; i++)
         {
-            GameObject obj = Instantiate(objToThrow) as GameObject;
+            GameObject obj = Instantiate(objToThrow);
 
             if (obj != null)
             {

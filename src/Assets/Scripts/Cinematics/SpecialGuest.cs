@@ -75,7 +75,7 @@ public class SpecialGuest : MonoBehaviour {
 	}
 	public void doAction(){
 		if (canThrow) {
-			GameObject GO = Instantiate(projectile)as GameObject;
+			GameObject GO = Instantiate(projectile);
 			GO.transform.position = throwPos.position;
 		}
 		playSound ();

@@ -199,7 +199,7 @@ public class BossBigBat : MonoBehaviour {
     {
         for (int i = 0; i < totObjs; i++)
         {
-            GameObject go = (GameObject)Instantiate(objToThrow);
+            GameObject go = Instantiate(objToThrow);
             go.SetActive(false);
             objList.Add(go);
         }
@@ -321,7 +321,7 @@ public class BossBigBat : MonoBehaviour {
 
     public void dropChest()
     {
-        Transform cof = Instantiate(chest) as Transform;
+        Transform cof = Instantiate(chest);
         cof.transform.position = new Vector2(0, 2);
     }
 

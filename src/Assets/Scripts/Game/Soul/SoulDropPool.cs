@@ -26,7 +26,7 @@ public class SoulDropPool : MonoBehaviour {
 	{
 		for(int i=0;i<totalIndDrops;i++)
 		{
-			GameObject obj=(GameObject)Instantiate(soulObj);
+			GameObject obj=Instantiate(soulObj);
 			obj.SetActive(false);
 			soulList.Add(obj);
 		}

@@ -33,19 +33,19 @@ public class SummonAttackPool : MonoBehaviour {
 		for (int i = 0; i < totalEffects; i++) {
 			
 
-			GameObject output = Instantiate(attackEffect)as GameObject;
+			GameObject output = Instantiate(attackEffect);
 			
 			if(output != null){
 				output.SetActive(false);
 				effectList.Add(output);
 			}
-			GameObject output2 = Instantiate(attackEffectGharia)as GameObject;
+			GameObject output2 = Instantiate(attackEffectGharia);
 			
 			if(output2 != null){
 				output2.SetActive(false);
 				effectListGharia.Add(output2);
 			}
-			GameObject output3 = Instantiate(attackEffectDeath)as GameObject;
+			GameObject output3 = Instantiate(attackEffectDeath);
 			
 			if(output3 != null){
 				output3.SetActive(false);

@@ -45,7 +45,7 @@ public class ArrowSoulStrikePool : MonoBehaviour {
 	{
 		for(int i=0;i<totalProjectiles;i++)
 		{
-			GameObject tmp=(GameObject)Instantiate(projectileObj);
+			GameObject tmp=Instantiate(projectileObj);
 			if(tmp!=null)
 			{
 				tmp.SetActive(false);

@@ -30,7 +30,7 @@ public class KnightSSPool : MonoBehaviour {
 	{
 		for(int i=0;i<totalEffects;i++)
 		{
-			GameObject tmp=(GameObject)Instantiate(attackEffect);
+			GameObject tmp=Instantiate(attackEffect);
 			if(tmp!=null)
 			{
 				tmp.SetActive(false);
