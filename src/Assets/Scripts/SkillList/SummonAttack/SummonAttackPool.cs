@@ -33,23 +33,23 @@ public class SummonAttackPool : MonoBehaviour {
 		for (int i = 0; i < totalEffects; i++) {
 			
 
-			GameObject output = Instantiate(attackEffect);
+			GameObject effect = Instantiate(attackEffect);
 			
-			if(output != null){
-				output.SetActive(false);
-				effectList.Add(output);
+			if(effect != null){
+				effect.SetActive(false);
+				effectList.Add(effect);
 			}
-			GameObject output2 = Instantiate(attackEffectGharia);
+			GameObject effectGharia = Instantiate(attackEffectGharia);
 			
-			if(output2 != null){
-				output2.SetActive(false);
-				effectListGharia.Add(output2);
+			if(effectGharia != null){
+				effectGharia.SetActive(false);
+				effectListGharia.Add(effectGharia);
 			}
-			GameObject output3 = Instantiate(attackEffectDeath);
+			GameObject effectDeath = Instantiate(attackEffectDeath);
 			
-			if(output3 != null){
-				output3.SetActive(false);
-				effectListDeath.Add(output3);
+			if(effectDeath != null){
+				effectDeath.SetActive(false);
+				effectListDeath.Add(effectDeath);
 			}
 		}
 	}
