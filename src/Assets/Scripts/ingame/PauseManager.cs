@@ -672,19 +672,19 @@ public class PauseManager : MonoBehaviour
                 break;
             case 5:
                 SoundEffects.Instance.PlayFinalStatsSP();
-                int sp2 = SoulPointsManager.Instance.calculateSoulPoints();
-                setResultLabel(scoreLabel6, sp2, false);
+                int soulPointsEarned = SoulPointsManager.Instance.calculateSoulPoints();
+                setResultLabel(scoreLabel6, soulPointsEarned, false);
 
                 soulEarnedImage.GetComponent<Animator>().enabled = true;
 
-                int sp3 = sp2 + DataManager.Instance.getData(DataManager.SOUL_POINTS);
+                int totalSoulPoints = soulPointsEarned + DataManager.Instance.getData(DataManager.SOUL_POINTS);
 
-                if ( sp3 > WarcherGame.MAX_SOUL_POINT )
+                if ( totalSoulPoints > WarcherGame.MAX_SOUL_POINT )
                 {
-                    sp3 = WarcherGame.MAX_SOUL_POINT;                    
+                    totalSoulPoints = WarcherGame.MAX_SOUL_POINT;                    
                 }
 
-                DataManager.Instance.setData(DataManager.SOUL_POINTS, sp3);
+                DataManager.Instance.setData(DataManager.SOUL_POINTS, totalSoulPoints);
 
                 CancelInvoke("showScores");
                 canSkipResultScr = true;
