@@ -161,7 +161,7 @@ public class PauseManager : MonoBehaviour
             if (btnPause.btnEnabled)
             {
                 showPauseMnu();
-                IngameBackSys.Instance.addMenu(1);
+                IngameBackSys.Instance.addMenu(IngameBackSys.PAUSE);
             }            
         }
     }
@@ -199,28 +199,28 @@ public class PauseManager : MonoBehaviour
     {
         switch (_level)
         {
-            case 1:
+            case WarcherGame.LEVEL_1:
                 levelNameTx.text = LocalizationIngame.Instance.getValue("LevelName.Baiart");
                 break;
-            case 2:
+            case WarcherGame.LEVEL_2:
                 levelNameTx.text = LocalizationIngame.Instance.getValue("LevelName.Maroke");
                 break;
-            case 3:
+            case WarcherGame.LEVEL_3:
                 levelNameTx.text = LocalizationIngame.Instance.getValue("LevelName.Ghlem");
                 break;
-            case 4:
+            case WarcherGame.LEVEL_4:
                 levelNameTx.text = LocalizationIngame.Instance.getValue("LevelName.Storne");
                 break;
-            case 5:
+            case WarcherGame.LEVEL_5:
                 levelNameTx.text = LocalizationIngame.Instance.getValue("LevelName.Talany");
                 break;
-            case 6:
+            case WarcherGame.LEVEL_6:
                 levelNameTx.text = LocalizationIngame.Instance.getValue("LevelName.Eletell");
                 break;
-            case 7:
+            case WarcherGame.LEVEL_7:
                 levelNameTx.text = LocalizationIngame.Instance.getValue("LevelName.Nebum");
                 break;
-            case 8:
+            case WarcherGame.LEVEL_8:
                 levelNameTx.text = LocalizationIngame.Instance.getValue("LevelName.Deadrock");
                 break;
         }
@@ -248,7 +248,7 @@ public class PauseManager : MonoBehaviour
         IngameMenuManager.Instance.activateEventSystem(false);
 
         pauseMenu.enabled = false;
-        LevelManager.Instance.setCurrentMenu(0);
+        LevelManager.Instance.setCurrentMenu(LevelManager.NO_MENU);
 
         TogglePauseGame();
 
@@ -282,7 +282,7 @@ public class PauseManager : MonoBehaviour
             }
         }
 
-        LevelManager.Instance.setCurrentMenu(1);
+        LevelManager.Instance.setCurrentMenu(LevelManager.PAUSE_MENU);
         startDelayTime = Time.deltaTime;
         startDelay = true;
     }
@@ -299,13 +299,13 @@ public class PauseManager : MonoBehaviour
         leavePopupCanvas.enabled = true;
         LocalizationIngame.Instance.setLeaveText();
         
-        LevelManager.Instance.setCurrentMenu(4);
+        LevelManager.Instance.setCurrentMenu(LevelManager.LEAVE_MENU);
     }
 
     public void hideLeavePopup()
     {
         leavePopupCanvas.enabled = false;
-        LevelManager.Instance.setCurrentMenu(1);
+        LevelManager.Instance.setCurrentMenu(LevelManager.PAUSE_MENU);
     }
 
     //BUTTONS FUNCTIONS
@@ -313,16 +313,16 @@ public class PauseManager : MonoBehaviour
     {
         hideLeavePopup();
 
-        LevelManager.Instance.setCurrentMenu(0);
+        LevelManager.Instance.setCurrentMenu(LevelManager.NO_MENU);
 
         if ( leaveOption == RETRY_OPTION )
         {
-            LevelManager.Instance.setCurrentMenu(0);
+            LevelManager.Instance.setCurrentMenu(LevelManager.NO_MENU);
             RetryLevel();
         }
         else if(leaveOption == MAIN_MENU_OPTION)
         {
-            LevelManager.Instance.setCurrentMenu(0);
+            LevelManager.Instance.setCurrentMenu(LevelManager.NO_MENU);
             ExitToMainMenu();
         }
     }
@@ -358,7 +358,7 @@ public class PauseManager : MonoBehaviour
 
     public void resetLevel()
     {
-        WarcherGame.currentLevel = 1;
+        WarcherGame.currentLevel = WarcherGame.LEVEL_1;
 
         isGamePaused = false;
         IsGameOver = false;
@@ -414,7 +414,7 @@ public class PauseManager : MonoBehaviour
         IngameShop.currentUpgradeLevel_4 = 1;
 
         Seller.seller.resetLevelToShow();
-        WarcherGame.initLevel = 1;
+        WarcherGame.initLevel = WarcherGame.LEVEL_1;
 
         EnemyCreator.EnemiesKilled = 0;
         EnemyCreator.EnemiesEscaped = 0;
@@ -531,7 +531,7 @@ public class PauseManager : MonoBehaviour
     {
         yield return new WaitForSeconds(_time);
 
-        IngameBackSys.Instance.addMenu(4);
+        IngameBackSys.Instance.addMenu(IngameBackSys.RESULT_SCREEN);
 
         if (LevelManager.Instance.isLevelEnd)
         {
@@ -627,14 +627,14 @@ public class PauseManager : MonoBehaviour
         SettingsCanvas.enabled = true;
         SettingsWarcher.Instance.checkScrBttnLabels();
 
-        LevelManager.Instance.setCurrentMenu(2);
+        LevelManager.Instance.setCurrentMenu(LevelManager.SETTINGS_MENU);
     }    
 
     //BUTTON FUNCTION
     public void CloseSettings()
     {
         SettingsCanvas.enabled = false;
-        LevelManager.Instance.setCurrentMenu(1);
+        LevelManager.Instance.setCurrentMenu(LevelManager.PAUSE_MENU);
     }
 
     public void onBackPressed()
