@@ -59,7 +59,7 @@ public class MusicManager : MonoBehaviour {
 	public void setLevelMusic(){
 		int level = WarcherGame.currentLevel;
 
-		if (SceneManager.GetActiveScene ().name.Contains ("MenuScene")) {
+		if (SceneManager.GetActiveScene ().name.Contains (GameScenes.MAIN_MENU_S)) {
 			levelMusic.clip = MainMenuMusic.clip;
 			return;
 		} else {

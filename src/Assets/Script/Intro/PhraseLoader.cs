@@ -14,10 +14,10 @@ public class PhraseLoader : MonoBehaviour {
 	}
 	
 	public void LoadMainMenu() {
-		SceneManager.LoadScene("MenuScene");
+		SceneManager.LoadScene(GameScenes.MAIN_MENU_S);
 	}
 
 	public void SkipPhrase() {
-		SceneManager.LoadScene("MenuScene");
+		SceneManager.LoadScene(GameScenes.MAIN_MENU_S);
 	}
 }

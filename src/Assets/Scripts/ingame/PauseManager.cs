@@ -339,7 +339,7 @@ public class PauseManager : MonoBehaviour
             EnemyCreator.enCrt.resetArcade();
         }
 
-        SceneManager.LoadScene("Level");
+        SceneManager.LoadScene(GameScenes.INGAME_S);
     }
 
     public void ExitToMainMenu()
@@ -353,7 +353,7 @@ public class PauseManager : MonoBehaviour
             EnemyCreator.enCrt.resetArcade();
         }
 
-        SceneManager.LoadScene("MenuScene");
+        SceneManager.LoadScene(GameScenes.MAIN_MENU_S);
     }
 
     public void resetLevel()
