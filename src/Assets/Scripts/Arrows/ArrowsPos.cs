@@ -31,7 +31,7 @@ public class ArrowsPos : MonoBehaviour {
 		sprFace			    = GetComponent<SpriteRenderer>();
 		sprFace.sprite      = null;
 
-		if (WarcherGame.currentLevel == 1) {
+		if (WarcherGame.currentLevel == WarcherGame.LEVEL_1) {
 			WarcherGame.currentArrowId	= WarcherGame.ARROW_DEFA;
 		}
 		
