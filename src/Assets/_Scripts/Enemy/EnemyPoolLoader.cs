@@ -33,28 +33,28 @@ public class EnemyPoolLoader : MonoBehaviour
         {
             switch (WarcherGame.currentLevel)
             {
-                case (1):
+                case WarcherGame.LEVEL_1:
                     storyPoolLvl1.SetActive(true);
                     break;
-                case (2):
+                case WarcherGame.LEVEL_2:
                     storyPoolLvl2.SetActive(true);
                     break;
-                case (3):
+                case WarcherGame.LEVEL_3:
                     storyPoolLvl3.SetActive(true);
                     break;
-                case (4):
+                case WarcherGame.LEVEL_4:
                     storyPoolLvl4.SetActive(true);
                     break;
-                case (5):
+                case WarcherGame.LEVEL_5:
                     storyPoolLvl5.SetActive(true);
                     break;
-                case (6):
+                case WarcherGame.LEVEL_6:
                     storyPoolLvl6.SetActive(true);
                     break;
-                case (7):
+                case WarcherGame.LEVEL_7:
                     storyPoolLvl7.SetActive(true);
                     break;
-                case (8):
+                case WarcherGame.LEVEL_8:
                     storyPoolLvl8.SetActive(true);
                     break;
             }
