@@ -46,49 +46,45 @@ public class BossPresentationText : MonoBehaviour {
 
     public void checkBossLevel()
     {
-        int currtLevel = 1;
-
-        currtLevel = WarcherGame.currentLevel;
-
-        switch (currtLevel)
+        switch (WarcherGame.currentLevel)
         {
 
-            case 1:
+            case WarcherGame.LEVEL_1:
                 Instantiate(trollBoss);
                 BossTroll.bossTroll.doPresentation();
             break; 
 
-            case 2:
+            case WarcherGame.LEVEL_2:
                 Instantiate(batBoss);
                 BossBigBat.bigBat.doPresentation();
                 break;
 
-            case 3:
+            case WarcherGame.LEVEL_3:
                 Instantiate(calabHeadBoss);
                 BossCalabHead.Instance.doPresentation();
                 break;
 
-            case 4:
+            case WarcherGame.LEVEL_4:
                 Instantiate(dwarfBoss);
                 BossDwarf.bossDwarf.doPresentation();
                 break;
 
-            case 5:
+            case WarcherGame.LEVEL_5:
                 Instantiate(giantSpider);
                 BossGiantSpider.bossGS.doPresentation();
                 break;
 
-            case 6:
+            case WarcherGame.LEVEL_6:
                 Instantiate(crowBoss);
                 BossBigCrow.Instance.doPresentation();
             break;
 
-            case 7:
+            case WarcherGame.LEVEL_7:
                 Instantiate(dragonBoss);
                 BossDragon.Instance.doPresentation();
                 break;
 
-            case 8:
+            case WarcherGame.LEVEL_8:
                 Instantiate(otyleaBoss);
                 cipfriedObj.SetActive(true);
                 Cipfried.cipfried.goPresentOtylea();
