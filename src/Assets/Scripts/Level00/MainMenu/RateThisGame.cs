@@ -67,6 +67,6 @@ public class RateThisGame : MonoBehaviour {
 	public IEnumerator showPopup(){
 		yield return new WaitForSeconds(.5f);
 		rateGameCanvas.enabled = true;
-		MainMenuBackSys.Instance.addMenu (9);
+		MainMenuBackSys.Instance.addMenu (MainMenuBackSys.RATE);
     }
 }
