@@ -10,7 +10,7 @@ public class Test : MonoBehaviour {
 
 	public void prueba()
 	{
-		AchievementManager.Instance.showPopup ("CastSS");
+		AchievementManager.Instance.showPopup (AchievementManager.ACH_USE_SS);
 	}
 
 	public void prueba2()
