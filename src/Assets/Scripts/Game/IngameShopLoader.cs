@@ -8,7 +8,7 @@ public class IngameShopLoader : MonoBehaviour {
 	public GameObject knightShop;
 
 	private bool testMode=true;
-	private int charSelected=1;
+	private int charSelected=WarcherGame.ARCHER;
 
 	private void Awake()
 	{
