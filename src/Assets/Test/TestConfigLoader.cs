@@ -57,7 +57,7 @@ public class TestConfigLoader : MonoBehaviour {
 	[Header("Select a character")]
 
 		public 	CharacterSelEn 		heroes;
-		private int 				charSelected = 1;
+		private int 				charSelected = WarcherGame.ARCHER;
 
 	[Header("Select a costume")]
 
@@ -67,7 +67,7 @@ public class TestConfigLoader : MonoBehaviour {
 	[Header("Select a game mode")]
 
 		public	GameModesEn 	gameModes;
-		private int 			currentMode = 1;	
+		private int 			currentMode = WarcherGame.STORY_MODE;	
 		private bool			isStoryMode; 
 		private bool			isArcadeMode;  
 		private bool			isBossRushMode;  
@@ -75,18 +75,18 @@ public class TestConfigLoader : MonoBehaviour {
 	[Header("Select a level")]
 
 		public 	GameLevelsEn 		gameLevel;
-		private int 				currentLevel = 1;
+		private int 				currentLevel = WarcherGame.LEVEL_1;
 		public 	static bool			isLoadingNextLevel;	
 
 	[Header("Select a language")]
 
 		public 	GameLanguageEn 		gameLanguage;
-		private	int 				currentLang = 1;
+		private	int 				currentLang = WarcherGame.ENGLISH;
 
 	[Header("Select a control scheme")]
 
 		public GameControls 		gameControlType;
-		private int 				currentControlType = 1;
+		private int 				currentControlType = WarcherGame.TOUCH_CONTROL;
 
 	[Header("More Test Options")]
 
@@ -110,17 +110,17 @@ public class TestConfigLoader : MonoBehaviour {
 		}
 
 		if (gameLanguage == GameLanguageEn.English) {
-			currentLang = 1;
+			currentLang = WarcherGame.ENGLISH;
 		}  else if (gameLanguage == GameLanguageEn.Spanish) {
-			currentLang = 2;
+			currentLang = WarcherGame.SPANISH;
 		} 
 
 		if (heroes == CharacterSelEn.Archer) {
-			charSelected = 1;
+			charSelected = WarcherGame.ARCHER;
 		}  else if (heroes == CharacterSelEn.Mage) {
-			charSelected = 2;
+			charSelected = WarcherGame.WIZARD;
 		} else if (heroes == CharacterSelEn.Knight) {
-			charSelected = 3;
+			charSelected = WarcherGame.KNIGHT;
 		}
 
 		if (gameModes == GameModesEn.Story) {
@@ -132,27 +132,27 @@ public class TestConfigLoader : MonoBehaviour {
 		}
 
 		if (gameLevel == GameLevelsEn.Level1BaiartForest_TrollBoss) {
-			currentLevel = 1;
+			currentLevel = WarcherGame.LEVEL_1;
 		}   else if (gameLevel == GameLevelsEn.Level2MarokeDesert) {
-			currentLevel = 2;
+			currentLevel = WarcherGame.LEVEL_2;
 		} else if (gameLevel == GameLevelsEn.Level3GhlemSwamp) {
-			currentLevel = 3;
+			currentLevel = WarcherGame.LEVEL_3;
 		} else if (gameLevel == GameLevelsEn.Level4StorneField) {
-			currentLevel = 4;
+			currentLevel = WarcherGame.LEVEL_4;
 		} else if (gameLevel == GameLevelsEn.Level5TalanyWoods) {
-			currentLevel = 5;
+			currentLevel = WarcherGame.LEVEL_5;
 		} else if (gameLevel == GameLevelsEn.Level6EletellGraveyard) {
-			currentLevel = 6;
+			currentLevel = WarcherGame.LEVEL_6;
 		} else if (gameLevel == GameLevelsEn.Level7NebunBeach) {
-			currentLevel = 7;
+			currentLevel = WarcherGame.LEVEL_7;
 		} else if (gameLevel == GameLevelsEn.Level8DeadrockMountain) {
-			currentLevel = 8;
+			currentLevel = WarcherGame.LEVEL_8;
 		}
 		if(gameControlType == GameControls.Touch){
-			currentControlType = 1;
+			currentControlType = WarcherGame.TOUCH_CONTROL;
 		}
 		if (gameControlType == GameControls.Buttons) {
-			currentControlType = 2;
+			currentControlType = WarcherGame.BUTTON_CONTROL;
 		}
 
 		if (testMode) {
