@@ -608,7 +608,7 @@ public class Hero : MonoBehaviour {
 		}else if(WarcherGame.characterSelected == WarcherGame.WIZARD){
 			Wizard.wiz.WizardDefeated();
 		}else if(WarcherGame.characterSelected == WarcherGame.KNIGHT){
-			Knight.knight.WizardDefeated();
+			Knight.knight.KnightDefeated();
 		}
 
 		isDefeated = true;

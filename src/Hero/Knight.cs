@@ -136,7 +136,7 @@ public class Knight : MonoBehaviour {
 		anim.Play("knightDead1");
 	}
 
-	public void WizardDefeated(){
+	public void KnightDefeated(){
 		anim.Play("knightDefeated1");
 	}
 
