@@ -72,7 +72,7 @@ public class BossLifeManager : MonoBehaviour {
 
 	public void setBossLife(int _boss){
 		switch(_boss){
-		case 1:
+		case WarcherGame.BOSS_SAGHOT:
 			lifeMax = saghotLife;
 			lifesOn = 0;
 			lifeList.Clear ();
@@ -89,28 +89,28 @@ public class BossLifeManager : MonoBehaviour {
 
 	public void setBossLife(){
 		switch(WarcherGame.currentLevel){
-		case 1:
+		case WarcherGame.LEVEL_1:
 			lifeMax = trollLife;
 			break;
-		case 2:
+		case WarcherGame.LEVEL_2:
 			lifeMax = batLife;
 			break;
-		case 3:
+		case WarcherGame.LEVEL_3:
 			lifeMax = calabLife;
 			break;
-		case 4:
+		case WarcherGame.LEVEL_4:
 			lifeMax = dwarfLife;
 			break;
-		case 5:
+		case WarcherGame.LEVEL_5:
 			lifeMax = spiderLife;
 			break;
-		case 6:
+		case WarcherGame.LEVEL_6:
 			lifeMax = crowLife;
 			break;
-		case 7:
+		case WarcherGame.LEVEL_7:
 			lifeMax = dragonLife;
 			break;
-		case 8:
+		case WarcherGame.LEVEL_8:
 			lifeMax = otyleaLife;
 			break;
 		}
@@ -157,28 +157,28 @@ public class BossLifeManager : MonoBehaviour {
 
 	public void checkBossLevel(){
 		switch(WarcherGame.currentLevel){
-		case 1:
+		case WarcherGame.LEVEL_1:
 			BossTroll.bossTroll.StartFight ();
 			break;
-		case 2:
+		case WarcherGame.LEVEL_2:
 			BossBigBat.bigBat.StartFight ();
 			break;
-		case 3:
+		case WarcherGame.LEVEL_3:
 			BossCalabHead.Instance.StartFight ();
 			break;
-		case 4:
+		case WarcherGame.LEVEL_4:
 			BossDwarf.bossDwarf.StartFight ();
 			break;
-		case 5:
+		case WarcherGame.LEVEL_5:
 			BossGiantSpider.bossGS.StartFight ();
 			break;
-		case 6:
+		case WarcherGame.LEVEL_6:
 			BossBigCrow.Instance.StartFight ();
 			break;
-		case 7:
+		case WarcherGame.LEVEL_7:
 			BossDragon.Instance.StartFight();
 			break;
-		case 8:
+		case WarcherGame.LEVEL_8:
 			BossOtylea.Instance.StartFight ();
 			break;
 		}

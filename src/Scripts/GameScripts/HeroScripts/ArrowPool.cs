@@ -29,7 +29,7 @@ public class ArrowPool : MonoBehaviour {
 	private void Start() {
 		arrowList = new List<GameObject>();
 		totArrows = totArrowsDef;
-		if (WarcherGame.currentLevel == 1) {
+		if (WarcherGame.currentLevel == WarcherGame.LEVEL_1) {
 			WarcherGame.currentArrowId = WarcherGame.ARROW_DEFA;
 		}
 		fillList();

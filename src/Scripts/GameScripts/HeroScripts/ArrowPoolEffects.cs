@@ -19,7 +19,7 @@ public class ArrowPoolEffects : MonoBehaviour {
 	private void Start() {
 		effectList = new List<GameObject>();
 
-		if (WarcherGame.currentLevel == 1) {
+		if (WarcherGame.currentLevel == WarcherGame.LEVEL_1) {
 			WarcherGame.currentArrowId = WarcherGame.ARROW_DEFA;
 		}
 
