@@ -6,7 +6,7 @@ public class HeroLoader : MonoBehaviour {
 
 	private GameObject curHero;
 	private bool testMode = true;
-	private int charSelected = 1;
+	private int charSelected = WarcherGame.ARCHER;
 
 	[Header("Starting Gold")]
 	public int archerGold;

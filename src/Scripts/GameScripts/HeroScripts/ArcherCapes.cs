@@ -72,7 +72,7 @@ public class ArcherCapes : MonoBehaviour {
 			capeActive3 = null;
 		}
 
-		if (_type == 1) {
+		if (_type == WarcherGame.CAPE_RED) {
 			haveCape = true;
 
 			capeActive1 = capeRed1;
@@ -85,7 +85,7 @@ public class ArcherCapes : MonoBehaviour {
 			capeActiveGR2 = capeRedGR2;
 
 			InvokeRepeating("healHero", healTime1, healTime1);
-		} else if (_type == 2) {
+		} else if (_type == WarcherGame.CAPE_YELLOW) {
 			haveCape = true;
 
 			capeActive1 = capeYellow1;
@@ -98,7 +98,7 @@ public class ArcherCapes : MonoBehaviour {
 			capeActiveGR2 = capeYellowGR2;
 
 			CancelInvoke("healHero");
-		} else if (_type == 3) {
+		} else if (_type == WarcherGame.CAPE_GREEN) {
 			haveCape = true;
 
 			capeActive1 = capeGreen1;

@@ -8,7 +8,7 @@ public class Arrow : MonoBehaviour {
 	public Transform comboParticles;
 	public float disappearTime = 3.0f;
 	public float hitPower = 1.0f;
-	public int arrowTypeId = 1;
+	public int arrowTypeId = WarcherGame.ARROW_DEFA;
 	private Vector2 lastVelocity;
 	private Vector2 acceleration;
 	private float savedAngularVelocity;
