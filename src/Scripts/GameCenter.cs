@@ -33,7 +33,7 @@ public class GameCenter : MonoBehaviour {
 
 	public void showLoginPopup() {
 		googlePlayLoginPopup.SetActive(true);
-		MainMenuBackSys.Instance.addMenu(8);
+		MainMenuBackSys.Instance.addMenu(MainMenuBackSys.GOOGLE_LOGIN);
 	}
 
 	public void hideLoginPopup() {
@@ -70,7 +70,7 @@ public class GameCenter : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {		
-		if(SceneManager.GetActiveScene().name != "MenuScene"){
+		if(SceneManager.GetActiveScene().name != GameScenes.MAIN_MENU_S){
 			return;
 		}else{
 			googlePlayBttn.SetActive(true);			
@@ -120,7 +120,7 @@ public class GameCenter : MonoBehaviour {
 			if(result) {
 				DataManager.Instance.setData(DataManager.DONT_SHOW_LOGIN_POPUP, 1);
 				setButtonLogIn();
-				if(SceneManager.GetActiveScene().name.Contains("MenuScene")) {
+				if(SceneManager.GetActiveScene().name.Contains(GameScenes.MAIN_MENU_S)) {
 					((PlayGamesLocalUser)Social.localUser).GetStats (((rc, stats) => 
 			        {
 				        Debug.Log(stats.NumberOfPurchases + " Number of purchases"); 
@@ -404,7 +404,7 @@ public class GameCenter : MonoBehaviour {
     }
 
     public void compareGameCenterAch() {
-    	if(!SceneManager.GetActiveScene().name.Contains("MenuScene")) {
+    	if(!SceneManager.GetActiveScene().name.Contains(GameScenes.MAIN_MENU_S)) {
     		return;
     	}
     	int index = 0;

@@ -75,8 +75,8 @@ public class UIManagerScript : MonoBehaviour {
   			StartCoroutine("showTitle");
   		}else if(WarcherGame.backFromStories){
 			showTitleOnStories();
-			MainMenuBackSys.Instance.addMenu(2);
-			MainMenuBackSys.Instance.addMenu(3);
+			MainMenuBackSys.Instance.addMenu(MainMenuBackSys.VAULT);
+			MainMenuBackSys.Instance.addMenu(MainMenuBackSys.STORIES);
   		}else{
   			showTitleNormal();
   		}
@@ -144,18 +144,18 @@ public class UIManagerScript : MonoBehaviour {
 
     public void StartGame(int _type)
     {
-        if(_type == 1){
+        if(_type == WarcherGame.STORY_MODE){
         	WarcherGame.currentMode = WarcherGame.STORY_MODE;
-        }else if(_type == 2){
+        }else if(_type == WarcherGame.ARCADE_MODE){
         	WarcherGame.currentMode = WarcherGame.ARCADE_MODE;
-        }else if(_type == 3){
+        }else if(_type == WarcherGame.BOSS_RUSH_MODE){
         	WarcherGame.currentMode = WarcherGame.BOSS_RUSH_MODE;
         }
-        StartCoroutine(LoadSceneAsync("CharacterSelection"));
+        StartCoroutine(LoadSceneAsync(GameScenes.CHAR_SEL_S));
     }
 
     public void loadMarket() {
-    	StartCoroutine(LoadSceneAsync("Market"));
+    	StartCoroutine(LoadSceneAsync(GameScenes.MARKET_S));
     }
 
     public void loadCredits() {
