@@ -81,7 +81,7 @@ public class StoriesManager : MonoBehaviour {
 		WarcherGame.showAnimIntro = false;
         WarcherGame.backFromStories = true;
 
-        AsyncOperation async = SceneManager.LoadSceneAsync("MenuScene");
+        AsyncOperation async = SceneManager.LoadSceneAsync(GameScenes.MAIN_MENU_S);
 
         while (!async.isDone) {
             loadingCanvas.SetActive(true);

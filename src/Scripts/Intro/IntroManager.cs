@@ -527,7 +527,7 @@ public class IntroManager : MonoBehaviour {
 
     public IEnumerator LoadMainMenu()
     {
-        AsyncOperation async = SceneManager.LoadSceneAsync("MenuScene");
+        AsyncOperation async = SceneManager.LoadSceneAsync(GameScenes.MAIN_MENU_S);
         while (!async.isDone)
         {
             yield return 0;
