@@ -321,8 +321,8 @@ public class Market : MonoBehaviour
     {
         Utils.DebugLog("Item Name " + _itemName);
         if((bool)BigHeroImage.Instance){
-            if(_itemName == "Wizard") BigHeroImage.Instance.heroToRefresh = 2;
-            else if(_itemName == "Knight") BigHeroImage.Instance.heroToRefresh = 3;
+            if(_itemName == "Wizard") BigHeroImage.Instance.heroToRefresh = WarcherGame.WIZARD;
+            else if(_itemName == "Knight") BigHeroImage.Instance.heroToRefresh = WarcherGame.KNIGHT;
         }
     }
 
@@ -509,15 +509,15 @@ public class Market : MonoBehaviour
         buyBttnText.text = languageManager.GetTextValue("Shop.BttnBuy");
         if (SceneManager.GetActiveScene().name.Equals(GameScenes.CHAR_SEL_S))
         {
-            CharSelBackSys.Instance.addMenu(3);
+            CharSelBackSys.Instance.addMenu(CharSelBackSys.IAP_MENU);
         }
         else if (SceneManager.GetActiveScene().name.Equals(GameScenes.INGAME_S))
         {
-            IngameBackSys.Instance.addMenu(9);
+            IngameBackSys.Instance.addMenu(IngameBackSys.IAP_MENU);
         }
         else if (SceneManager.GetActiveScene().name.Equals(GameScenes.MARKET_S))
         {
-            MarketBackSys.Instance.addMenu(3);
+            MarketBackSys.Instance.addMenu(MarketBackSys.IAP_MENU);
         }
 
         yield return new WaitForSeconds(0.5f);
