@@ -128,33 +128,33 @@ public class Market : MonoBehaviour
         {
             case 1:
                 activeShop = shopItemsA;
-                if((bool)MarketSceneManager.Instance)
+                if(MarketSceneManager.Instance)
                     hero.transform.position = MarketSceneManager.Instance.heroPosA.transform.position;
                 break;
             case 2:
                 activeShop = shopItemsB;
-                if((bool)MarketSceneManager.Instance)
+                if(MarketSceneManager.Instance)
                     hero.transform.position = MarketSceneManager.Instance.heroPosB.transform.position;
                 break;
             case 3:
                 activeShop = shopItemsC;
-                if((bool)MarketSceneManager.Instance)
+                if(MarketSceneManager.Instance)
                     hero.transform.position = MarketSceneManager.Instance.heroPosC.transform.position;
                 break;
             case 4:
                 activeShop = shopItemsD;
-                if((bool)MarketSceneManager.Instance)
+                if(MarketSceneManager.Instance)
                     hero.transform.position = MarketSceneManager.Instance.heroPosD.transform.position;
                 spShopOpen = true;
                 break;
             case 5:
                 activeShop = shopItemsE;
-                if((bool)MarketSceneManager.Instance)
+                if(MarketSceneManager.Instance)
                     hero.transform.position = MarketSceneManager.Instance.heroPosE.transform.position;
                 break;
             case 6:
                 activeShop = shopItemsF;
-                if((bool)MarketSceneManager.Instance)
+                if(MarketSceneManager.Instance)
                     hero.transform.position = MarketSceneManager.Instance.heroPosF.transform.position;
                 break;
         }
@@ -207,7 +207,7 @@ public class Market : MonoBehaviour
         marketPopup.enabled = true;
         selectFirstItem();
         setButtonsText();
-        if( (bool)MarketBackSys.Instance ) MarketBackSys.Instance.canPressBackKey = true;
+        if( MarketBackSys.Instance ) MarketBackSys.Instance.canPressBackKey = true;
     }
 
     public void setScrollRect()
@@ -256,12 +256,12 @@ public class Market : MonoBehaviour
             StartCoroutine(callShop(currentShopOpen, currentItemSel));
         }else{
             // check if MercenaryManager's there
-            if((bool)MercenaryManager.Instance && MercenaryManager.Instance.isPopupActive) {
+            if(MercenaryManager.Instance && MercenaryManager.Instance.isPopupActive) {
                 MercenaryManager.Instance.setUpPopup();
             }
             
-            if((bool)BigHeroImage.Instance) BigHeroImage.Instance.refreshAfterUnlock();
-            if((bool)backBtn) backBtn.gameObject.SetActive(true);
+            if(BigHeroImage.Instance) BigHeroImage.Instance.refreshAfterUnlock();
+            if(backBtn) backBtn.gameObject.SetActive(true);
             marketPopup.enabled = false;
             returnItems();
             spShopOpen = false;
@@ -320,7 +320,7 @@ public class Market : MonoBehaviour
     public void setRefreshValues(string _itemName)
     {
         Utils.DebugLog("Item Name " + _itemName);
-        if((bool)BigHeroImage.Instance){
+        if(BigHeroImage.Instance){
             if(_itemName == "Wizard") BigHeroImage.Instance.heroToRefresh = WarcherGame.WIZARD;
             else if(_itemName == "Knight") BigHeroImage.Instance.heroToRefresh = WarcherGame.KNIGHT;
         }
@@ -457,7 +457,7 @@ public class Market : MonoBehaviour
 
         StartCoroutine("showMarketPopup");
 
-        if((bool)MarketBackSys.Instance) MarketBackSys.Instance.canPressBackKey = false;
+        if(MarketBackSys.Instance) MarketBackSys.Instance.canPressBackKey = false;
     }
 
     public void hideCursor()
