@@ -226,10 +226,10 @@ public class Market : MonoBehaviour
         }
     }
 
-    public void activateArrows(bool block)
+    public void activateArrows(bool _active)
     {
-        arrowUp.SetActive(block);
-        arrowDown.SetActive(block);
+        arrowUp.SetActive(_active);
+        arrowDown.SetActive(_active);
     }
 
     public void closeMarketPopup()
