@@ -106,7 +106,7 @@ public class BossGiantSpider : MonoBehaviour {
 
 	private void fillList(){
 		for(int i = 0; i < totObjs; i++){
-			GameObject obj = (GameObject)Instantiate (objToThrow);
+			GameObject obj = Instantiate (objToThrow);
 			obj.SetActive (false);
 			objList.Add (obj);
 		}
