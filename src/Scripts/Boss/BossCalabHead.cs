@@ -464,14 +464,14 @@ public class BossCalabHead : MonoBehaviour
 		}
 
 		if (_col.gameObject.tag == "Spell") {
-			Spell arrowColl = _col.gameObject.GetComponent<Spell> ();
+			Spell spell = _col.gameObject.GetComponent<Spell> ();
 			if (canBleed == false) {
 				setColliderReflect ();
-				arrowColl.afterHit ();
+				spell.afterHit ();
 				SoundEffects.Instance.playBossReflect ();
 			} else {
 				hitBoss ();
-				arrowColl.afterHit ();
+				spell.afterHit ();
 			}
 		} else if (_col.gameObject.tag == "SpellBeam") {
 			if (canBleed == false) {
