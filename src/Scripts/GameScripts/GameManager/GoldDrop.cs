@@ -45,9 +45,9 @@ public class GoldDrop : MonoBehaviour {
 
 	public void dropLoot(Vector2 _position) {
 		if (EnemyCreator.EnemiesKilled == 3 && WarcherGame.currentMode == WarcherGame.STORY_MODE && WarcherGame.currentLevel == WarcherGame.LEVEL_1) {
-			GameObject fop = getPooledGoldCoin();
-			fop.SetActive(true);
-			fop.transform.position = _position;
+			GameObject drop = getPooledGoldCoin();
+			drop.SetActive(true);
+			drop.transform.position = _position;
 		}
 
 		if (!isBlessed()) {
@@ -55,25 +55,25 @@ public class GoldDrop : MonoBehaviour {
 		}
 
 		if (Random.Range(1, 101) <= 30) {
-			GameObject fop = getPooledScoreDrop();
-			if (fop == null) return;
-			fop.SetActive(true);
-			fop.transform.position = _position;
+			GameObject drop = getPooledScoreDrop();
+			if (drop == null) return;
+			drop.SetActive(true);
+			drop.transform.position = _position;
 		} else if (ComboManager.Instance.comboLevel == 1) {
-			var fop = getPooledCopperCoin();
-			if (fop == null) return;
-			fop.SetActive(true);
-			fop.transform.position = _position;
+			var drop = getPooledCopperCoin();
+			if (drop == null) return;
+			drop.SetActive(true);
+			drop.transform.position = _position;
 		} else if (ComboManager.Instance.comboLevel == 2) {
-			var fop = getPooledSilverCoin();
-			if (fop == null) return;
-			fop.SetActive(true);
-			fop.transform.position = _position;
+			var drop = getPooledSilverCoin();
+			if (drop == null) return;
+			drop.SetActive(true);
+			drop.transform.position = _position;
 		} else if (ComboManager.Instance.comboLevel == 3) {
-			var fop = getPooledGoldCoin();
-			if (fop == null) return;
-			fop.SetActive(true);
-			fop.transform.position = _position;
+			var drop = getPooledGoldCoin();
+			if (drop == null) return;
+			drop.SetActive(true);
+			drop.transform.position = _position;
 		}
 	}
 
@@ -82,28 +82,28 @@ public class GoldDrop : MonoBehaviour {
 
 		if (copperCoins > 0) {
 			copperCoins--;
-			var fop = getPooledCopperCoin();
-			fop.SetActive(true);
-			fop.transform.position = _position;
+			var drop = getPooledCopperCoin();
+			drop.SetActive(true);
+			drop.transform.position = _position;
 		} else if (silverCoins > 0) {
 			silverCoins--;
-			var fop = getPooledSilverCoin();
-			fop.SetActive(true);
-			fop.transform.position = _position;
+			var drop = getPooledSilverCoin();
+			drop.SetActive(true);
+			drop.transform.position = _position;
 		} else if (goldCoins > 0) {
 			goldCoins--;
-			var fop = getPooledGoldCoin();
-			fop.SetActive(true);
-			fop.transform.position = _position;
+			var drop = getPooledGoldCoin();
+			drop.SetActive(true);
+			drop.transform.position = _position;
 		}
 	}
 
 	public void dropTreasureScore(Vector3 _position) {
 		_position.z -= 2.0f;
 
-		GameObject fop = getPooledTreasureDrop();
-		fop.SetActive(true);
-		fop.transform.position = _position;
+		GameObject drop = getPooledTreasureDrop();
+		drop.SetActive(true);
+		drop.transform.position = _position;
 	}
 
 	public bool isBlessed() {//Luck
@@ -112,13 +112,13 @@ public class GoldDrop : MonoBehaviour {
 		}
 
 		int luckMeter = LuckManager.Instance.getLuck() + ComboManager.Instance.comboLuckMultiplier + LvLManager.currentLvL * 2;
-		var num = Random.Range(1, 101);
+		var roll = Random.Range(1, 101);
 
 		if (luckMeter > 100) {
 			luckMeter = 100;
 		}
 
-		if (num <= luckMeter) {
+		if (roll <= luckMeter) {
 			return true;
 		}
 
