@@ -42,36 +42,36 @@ public class ArrowPool : MonoBehaviour {
 	private void fillList() {
 		for (int i = 0; i < totArrows; i++) {
 			totArrows = totArrowsDef;
-			GameObject ariA;
+			GameObject newArrow;
 			if (WarcherGame.currentArrowId == WarcherGame.ARROW_FIRE) {
-				ariA = Instantiate(arrowFire);
+				newArrow = Instantiate(arrowFire);
 			} else if (WarcherGame.currentArrowId == WarcherGame.ARROW_EXP) {
-				ariA = Instantiate(arrowExp);
+				newArrow = Instantiate(arrowExp);
 			} else if (WarcherGame.currentArrowId == WarcherGame.ARROW_BIG1) {
-				ariA = Instantiate(arrowBigA);
+				newArrow = Instantiate(arrowBigA);
 			} else if (WarcherGame.currentArrowId == WarcherGame.ARROW_BIG2) {
-				ariA = Instantiate(arrowBigB);
+				newArrow = Instantiate(arrowBigB);
 			} else if (WarcherGame.currentArrowId == WarcherGame.ARROW_BIG3) {
-				ariA = Instantiate(arrowBigC);
+				newArrow = Instantiate(arrowBigC);
 			} else if (WarcherGame.currentArrowId == WarcherGame.ARROW_LUCK1) {
-				ariA = Instantiate(arrowLuckA);
+				newArrow = Instantiate(arrowLuckA);
 			} else if (WarcherGame.currentArrowId == WarcherGame.ARROW_LUCK2) {
-				ariA = Instantiate(arrowLuckB);
+				newArrow = Instantiate(arrowLuckB);
 			} else if (WarcherGame.currentArrowId == WarcherGame.ARROW_LUCK3) {
-				ariA = Instantiate(arrowLuckC);
+				newArrow = Instantiate(arrowLuckC);
 			} else if (WarcherGame.currentArrowId == WarcherGame.ARROW_DANCE) {
-				ariA = Instantiate(arrowDance);
+				newArrow = Instantiate(arrowDance);
 			} else if (WarcherGame.currentArrowId == WarcherGame.ARROW_LIGHT) {
-				ariA = Instantiate(arrowLight);
+				newArrow = Instantiate(arrowLight);
 			} else if (WarcherGame.currentArrowId == WarcherGame.ARROW_DOUBLE) {
 				totArrows = 2 * totArrowsDef;
-				ariA = Instantiate(arrowDouble);
+				newArrow = Instantiate(arrowDouble);
 			} else {
-				ariA = Instantiate(arrow);
+				newArrow = Instantiate(arrow);
 			}
 
-			ariA.SetActive(false);
-			arrowList.Add(ariA);
+			newArrow.SetActive(false);
+			arrowList.Add(newArrow);
 		}
 	}
 

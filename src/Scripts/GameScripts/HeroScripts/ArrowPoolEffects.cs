@@ -32,21 +32,21 @@ public class ArrowPoolEffects : MonoBehaviour {
 
 	private void fillList() {
 		for (int i = 0; i < totalEffects; i++) {
-			GameObject effCases;
+			GameObject newEffect;
 
 			if (WarcherGame.currentArrowId == WarcherGame.ARROW_FIRE) {
-				effCases = Instantiate(fireDrop);
+				newEffect = Instantiate(fireDrop);
 			} else if (WarcherGame.currentArrowId == WarcherGame.ARROW_EXP) {
-				effCases = Instantiate(explotionIns);
+				newEffect = Instantiate(explotionIns);
 			} else if (WarcherGame.currentArrowId == WarcherGame.ARROW_LIGHT) {
-				effCases = Instantiate(lightningIns);
+				newEffect = Instantiate(lightningIns);
 			} else {
-				effCases = null;
+				newEffect = null;
 			}
 
-			if (effCases != null) {
-				effCases.SetActive(false);
-				effectList.Add(effCases);
+			if (newEffect != null) {
+				newEffect.SetActive(false);
+				effectList.Add(newEffect);
 			}
 		}
 	}
