@@ -850,7 +850,7 @@ public class IngameShop : MonoBehaviour {
 		XmlNodeList upgradeNodeList = document.GetElementsByTagName("Upgrade");
 		
 		foreach (XmlNode node in upgradeNodeList){
-			XmlNodeList childnode = (node as XmlNode).ChildNodes;
+			XmlNodeList childnode = node.ChildNodes;
 			
 			obj = new Dictionary<string, string>();
 			foreach (XmlNode innode in childnode){

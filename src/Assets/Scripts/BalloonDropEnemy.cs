@@ -30,7 +30,7 @@ public class BalloonDropEnemy : MonoBehaviour {
 
 
 	void Start () {
-		balls = (GameObject)Instantiate(ballons);
+		balls = Instantiate(ballons);
 		ballonsInitPos = ballons.transform;
 		groundDetector = transform.Find("GroundDetectorBallon");
 	}

@@ -124,7 +124,7 @@ public class Coronya : MonoBehaviour {
 		hero = h.GetComponent<Hero>();
 
 		// Instantiate magic door
-		magicDoor = Instantiate(magicDoorObj) as Transform;
+		magicDoor = Instantiate(magicDoorObj);
 		magicDoor.gameObject.SetActive(false);
 
 		ht.Add("x", hero.transform.position.x);
@@ -638,7 +638,7 @@ public class Coronya : MonoBehaviour {
 		LevelManager.Instance.isGameCompleted = true;
 		showTxtGlobe(false);
 		myAnimator.Play("CoronyaFlying");
-		magicDoorOtylea = Instantiate(magicDoorObj) as Transform;
+		magicDoorOtylea = Instantiate(magicDoorObj);
 		magicDoorOtylea.transform.position = new Vector3(BossOtylea.Instance.transform.position.x, BossOtylea.Instance.transform.position.y, BossOtylea.Instance.transform.position.z + 0.5f);
 		magicDoorOtylea.GetComponent<Animator>().Play("MagicDoorClose");
 		leaveLevel();

@@ -13,7 +13,7 @@ public class ThrowerObjectPool : MonoBehaviour {
 	}
 	private void fillList(){
 		for (int i = 0; i < totObjs; i++) {
-			GameObject GO = Instantiate(objToThrow)as GameObject;
+			GameObject GO = Instantiate(objToThrow);
 			GO.SetActive(false);
 			objList.Add(GO);
 		}
