@@ -85,7 +85,7 @@ public class CharacterSelection : MonoBehaviour {
         {
             unlocksChecked = true;
             //select archer
-            selectCharacter(1);
+            selectCharacter(WarcherGame.ARCHER);
 
             //check mage lock status
             if (!Unlockables.Instance.checkLockStatus("Wizard"))
@@ -175,7 +175,7 @@ public class CharacterSelection : MonoBehaviour {
         //set character sel
         switch (_hero)
         {
-            case 1:
+            case WarcherGame.ARCHER:
                 //select archer
                 WarcherGame.characterSelected = WarcherGame.ARCHER;
                 cursor.transform.localPosition = item1.transform.localPosition;
@@ -184,7 +184,7 @@ public class CharacterSelection : MonoBehaviour {
                 //play animation
                 archer.GetComponent<Animator>().Play("selected");
                 break;
-            case 2:
+            case WarcherGame.WIZARD:
                 //select mage
                 WarcherGame.characterSelected = WarcherGame.WIZARD;
                 cursor.transform.localPosition = item2.transform.localPosition;
@@ -200,7 +200,7 @@ public class CharacterSelection : MonoBehaviour {
                     mage.GetComponent<Animator>().Play("lock");
                 }
                 break;
-            case 3:
+            case WarcherGame.KNIGHT:
                 //select knight
 				WarcherGame.characterSelected = WarcherGame.KNIGHT;
                 cursor.transform.localPosition = item3.transform.localPosition;
@@ -280,13 +280,13 @@ public class CharacterSelection : MonoBehaviour {
     {
         switch (_character)
         {
-            case 1:
+            case WarcherGame.ARCHER:
                 LocalizationSelect.Instance.setLanguageArcher();
                 break;
-            case 2:
+            case WarcherGame.WIZARD:
                 LocalizationSelect.Instance.setLanguageWizard();
                 break;
-            case 3:
+            case WarcherGame.KNIGHT:
                 LocalizationSelect.Instance.setLanguageKnight();
                 break;
         }

@@ -117,13 +117,13 @@ public class LifeManager : MonoBehaviour
 
 		switch (_heroType)
 		{
-			case 1: //Archer
+			case WarcherGame.ARCHER: //Archer
 				setForArcher();
 				break;
-			case 2: //Mague
+			case WarcherGame.WIZARD: //Mague
 				setForMague();
 				break;
-			case 3: //Knight
+			case WarcherGame.KNIGHT: //Knight
 				setForKnight();
 				break;
 		}
