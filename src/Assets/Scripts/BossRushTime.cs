@@ -37,7 +37,7 @@ public class BossRushTime : MonoBehaviour
 			isActive = true;
 			setBestLabel();
 
-			if(WarcherGame.currentLevel > 1)
+			if(WarcherGame.currentLevel > WarcherGame.LEVEL_1)
 			{
 				timer = WarcherGame.bossRushTime;
 			}

@@ -317,7 +317,7 @@ public class CharacterSelection : MonoBehaviour {
     {
         if (levelSelSlider.value <= 0)
         {
-            WarcherGame.currentLevel = 1;
+            WarcherGame.currentLevel = WarcherGame.LEVEL_1;
         }
         else
         {

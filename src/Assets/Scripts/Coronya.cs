@@ -402,7 +402,7 @@ public class Coronya : MonoBehaviour {
 		}
 
 		// Si estoy en el tutorial
-		if (DataManager.Instance.getTutorialState() == 0 || WarcherGame.currentLevel > 1) {	// Modificado para que no presentara en caso de haber  completado el juego
+		if (DataManager.Instance.getTutorialState() == 0 || WarcherGame.currentLevel > WarcherGame.LEVEL_1) {	// Modificado para que no presentara en caso de haber  completado el juego
 			return;
 		}
 		

@@ -30,7 +30,7 @@ public class LifeManager : MonoBehaviour
 	public Toggle LifeToggle10;
 
 	private int lifesOn = 0;
-	private int initLevel = 1;
+	private int initLevel = WarcherGame.LEVEL_1;
 
 	public void getReady()
 	{

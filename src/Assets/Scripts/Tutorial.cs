@@ -71,7 +71,7 @@ using UnityEngine.UI;
 			tutoToggle.isOn = true;
 			
 			if(!PauseManager.isLevelRetry) {	
-				if(WarcherGame.currentLevel == 1) {
+				if(WarcherGame.currentLevel == WarcherGame.LEVEL_1) {
 					
 					//If it's touch controls.
 					if(WarcherGame.currentControlType == WarcherGame.TOUCH_CONTROL) {
