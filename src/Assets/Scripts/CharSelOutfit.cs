@@ -87,7 +87,7 @@ public class CharSelOutfit : MonoBehaviour
 	// set hero sel outfit
 	public void setHeroSelOutfit ()
 	{
-		int currentOutfit = 1;
+		int currentOutfit = WarcherGame.OUTFIT_DEF;
 		if (WarcherGame.characterSelected == WarcherGame.ARCHER) {
 			setArcherOutfits ();
 			currentOutfit = WarcherGame.currentOutfitArcher;
@@ -100,19 +100,19 @@ public class CharSelOutfit : MonoBehaviour
 		}
 
 		selectOutfit (currentOutfit);
-		if (currentOutfit == 1) {
+		if (currentOutfit == WarcherGame.OUTFIT_DEF) {
 			selectButton (outfitBttnDef.gameObject);
-		} else if (currentOutfit == 2) {
+		} else if (currentOutfit == WarcherGame.OUTFIT_A) {
 			selectButton (outfitBttnA.gameObject);
-		} else if (currentOutfit == 3) {
+		} else if (currentOutfit == WarcherGame.OUTFIT_B) {
 			selectButton (outfitBttnB.gameObject);
-		} else if (currentOutfit == 4) {
+		} else if (currentOutfit == WarcherGame.OUTFIT_C) {
 			selectButton (outfitBttnC.gameObject);
-		} else if (currentOutfit == 5) {
+		} else if (currentOutfit == WarcherGame.OUTFIT_D) {
 			selectButton (outfitBttnD.gameObject);
-		} else if (currentOutfit == 6) {
+		} else if (currentOutfit == WarcherGame.OUTFIT_E) {
 			selectButton (outfitBttnE.gameObject);
-		} else if (currentOutfit == 7) {
+		} else if (currentOutfit == WarcherGame.OUTFIT_F) {
 			selectButton (outfitBttnF.gameObject);
 		} 
 	}
@@ -320,31 +320,31 @@ public class CharSelOutfit : MonoBehaviour
 		}
 
 		switch (outfitSelNum) {
-		case 1:
+		case WarcherGame.OUTFIT_DEF:
 			_OutfitNumber = "OutfitDef";
 			outfitBttnDef.GetComponent<Image> ().overrideSprite = null;
 			break;
-		case 2:
+		case WarcherGame.OUTFIT_A:
 			_OutfitNumber = "OutfitA";
 			outfitBttnA.GetComponent<Image> ().overrideSprite = null;
 			break;
-		case 3:
+		case WarcherGame.OUTFIT_B:
 			_OutfitNumber = "OutfitB";
 			outfitBttnB.GetComponent<Image> ().overrideSprite = null;
 			break;
-		case 4:
+		case WarcherGame.OUTFIT_C:
 			_OutfitNumber = "OutfitC";
 			outfitBttnC.GetComponent<Image> ().overrideSprite = null;
 			break;
-		case 5:
+		case WarcherGame.OUTFIT_D:
 			_OutfitNumber = "OutfitD";
 			outfitBttnD.GetComponent<Image> ().overrideSprite = null;
 			break;
-		case 6:
+		case WarcherGame.OUTFIT_E:
 			_OutfitNumber = "OutfitE";
 			outfitBttnE.GetComponent<Image> ().overrideSprite = null;
 			break;
-		case 7:
+		case WarcherGame.OUTFIT_F:
 			_OutfitNumber = "OutfitF";
 			outfitBttnF.GetComponent<Image> ().overrideSprite = null;
 			break;
