@@ -250,7 +250,7 @@ public class CharacterSelection : MonoBehaviour {
     public void startGame()
     {
         backCanvas.enabled = false;
-        StartCoroutine(loadLevel("Level"));
+        StartCoroutine(loadLevel(GameScenes.INGAME_S));
         //hide market popup
         marketPopup.SetActive(false);
         if (DataManager.Instance.getData(DataManager.DONT_SHOW_RATE) == 1)
@@ -296,7 +296,7 @@ public class CharacterSelection : MonoBehaviour {
     public void back()
     {
         WarcherGame.showAnimIntro = false;
-        StartCoroutine(loadLevel("MenuScene"));
+        StartCoroutine(loadLevel(GameScenes.MAIN_MENU_S));
     }
 
     //click delayed by past func

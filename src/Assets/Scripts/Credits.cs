@@ -68,7 +68,7 @@ public class Credits : MonoBehaviour {
 
 	public void gotoMainMenu () {
 		WarcherGame.showAnimIntro = true;
-		SceneManager.LoadScene("MenuScene");
+		SceneManager.LoadScene(GameScenes.MAIN_MENU_S);
 	}
 
 	public void checkSoundOptions () {

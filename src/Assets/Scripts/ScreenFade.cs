@@ -40,7 +40,7 @@ public class ScreenFade : MonoBehaviour
 	public IEnumerator loadNextLevel()
 	{
 		fadeEnd ();
-		AsyncOperation async = SceneManager.LoadSceneAsync("Level");
+		AsyncOperation async = SceneManager.LoadSceneAsync(GameScenes.INGAME_S);
 		while (!async.isDone) {
 			yield return 0;
 		}
