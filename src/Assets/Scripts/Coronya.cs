@@ -692,9 +692,9 @@ public class Coronya : MonoBehaviour {
 		string lang;
 
 		if (WarcherGame.currentLanguage == WarcherGame.ENGLISH)
-			lang = "en-US";
+			lang = LocalizationManager.english;
 		else
-			lang = "es";
+			lang = LocalizationManager.spanish;
 
 		languageManager = LanguageManager.Instance;		
 		languageManager.ChangeLanguage(lang);

@@ -101,39 +101,39 @@ public class LocalizationIngame : MonoBehaviour {
 
     public void setLangChange() {
         if(WarcherGame.currentLanguage == WarcherGame.ENGLISH) {
-            languageManager.ChangeLanguage("es");
+            languageManager.ChangeLanguage(LocalizationManager.spanish);
             WarcherGame.currentLanguage = WarcherGame.SPANISH;
             DataManager.Instance.setLanguage(WarcherGame.SPANISH);
         }
         else if(WarcherGame.currentLanguage == WarcherGame.SPANISH) {
             WarcherGame.currentLanguage = WarcherGame.PORTUGUESE;
             DataManager.Instance.setLanguage(WarcherGame.PORTUGUESE);
-            languageManager.ChangeLanguage("pt-BR");
+            languageManager.ChangeLanguage(LocalizationManager.portuguese);
         }
         else if( WarcherGame.currentLanguage == WarcherGame.PORTUGUESE) {
             WarcherGame.currentLanguage = WarcherGame.FRENCH;
             DataManager.Instance.setLanguage(WarcherGame.FRENCH);
-            languageManager.ChangeLanguage("fr-FR"); 
+            languageManager.ChangeLanguage(LocalizationManager.french); 
         }
         else if(WarcherGame.currentLanguage == WarcherGame.FRENCH) {
             WarcherGame.currentLanguage = WarcherGame.GERMAN;
             DataManager.Instance.setLanguage(WarcherGame.GERMAN);
-            languageManager.ChangeLanguage("de-DE");
+            languageManager.ChangeLanguage(LocalizationManager.german);
         }
         else if(WarcherGame.currentLanguage == WarcherGame.GERMAN) {
             WarcherGame.currentLanguage = WarcherGame.CHINESE;
             DataManager.Instance.setLanguage(WarcherGame.CHINESE);
-            languageManager.ChangeLanguage("zh-CHS");
+            languageManager.ChangeLanguage(LocalizationManager.chinese);
         }
         else if(WarcherGame.currentLanguage == WarcherGame.CHINESE) {
             WarcherGame.currentLanguage = WarcherGame.CHINESE_TR;
             DataManager.Instance.setLanguage(WarcherGame.CHINESE_TR);
-            languageManager.ChangeLanguage("zh-CHT");
+            languageManager.ChangeLanguage(LocalizationManager.chineseTr);
         }
         else if(WarcherGame.currentLanguage == WarcherGame.CHINESE_TR) {
             WarcherGame.currentLanguage = WarcherGame.ENGLISH;
             DataManager.Instance.setLanguage(WarcherGame.ENGLISH);
-            languageManager.ChangeLanguage("en-US");
+            languageManager.ChangeLanguage(LocalizationManager.english);
         }
 
         setLabelLang();

@@ -20,7 +20,7 @@ public class LocalizationManager: MonoBehaviour {
         LanguageManager languageManager = LanguageManager.Instance;
 		languageManager.OnChangeLanguage += OnChangeLanguage; //Subscribes the OnChangeLanguage function to the Change Language event
 		
-		languageManager.ChangeLanguage("en-US"); // Para el inicio default english
+		languageManager.ChangeLanguage(english); // Para el inicio default english
 
 	}
     void Start () {
