@@ -790,7 +790,7 @@ public class IngameShop : MonoBehaviour {
 	public void ShowIngameShop(){
 		MusicManager.musicMngr.playShopSong();
 
-		LevelManager.Instance.setCurrentMenu(3);
+		LevelManager.Instance.setCurrentMenu(LevelManager.SHOP_MENU);
 		
 		if (WarcherGame.currentControlType == WarcherGame.BUTTON_CONTROL) {
 			ButtonControl.Instance.activateButtonControl(false);
@@ -805,7 +805,7 @@ public class IngameShop : MonoBehaviour {
 		checkPotionLock ();
 		checkMaxItems ();
 		setStartItem ();
-		IngameBackSys.Instance.addMenu(10);
+		IngameBackSys.Instance.addMenu(IngameBackSys.SHOP);
 	}
 
 	public void setStartItem() {
@@ -825,7 +825,7 @@ public class IngameShop : MonoBehaviour {
 	}
 	
 	public void CloseIngameShop(){
-		LevelManager.Instance.setCurrentMenu(0);
+		LevelManager.Instance.setCurrentMenu(LevelManager.NO_MENU);
 		MusicManager.musicMngr.stopShopSong();
 		Seller.seller.playExit();
 		IngameShopCanvas.enabled = false;
