@@ -610,16 +610,16 @@ public class IngameShop : MonoBehaviour {
 		//C+ Cape
 
 		else if(itemString.Equals("ItemC1_Name")){ 
-			ArcherCapes.archerCapes.setActiveCape(1);
+			ArcherCapes.archerCapes.setActiveCape(WarcherGame.CAPE_RED);
 			currentUpgradeLevel_3 = 2;
 			WarcherGame.currentCapeId = WarcherGame.CAPE_RED;
 		} else if(itemString.Equals("ItemC2_Name")){ 
-			ArcherCapes.archerCapes.setActiveCape(2);
+			ArcherCapes.archerCapes.setActiveCape(WarcherGame.CAPE_YELLOW);
 			LuckManager.Instance.setLuck(50);
 			currentUpgradeLevel_3 = 3;
 			WarcherGame.currentCapeId = WarcherGame.CAPE_YELLOW;
 		} else if(itemString.Equals("ItemC3_Name")){ //11	
-			ArcherCapes.archerCapes.setActiveCape(3);
+			ArcherCapes.archerCapes.setActiveCape(WarcherGame.CAPE_GREEN);
 			currentUpgradeLevel_3 = 3;
 			LuckManager.Instance.setLuck(70);
 			WarcherGame.currentCapeId = WarcherGame.CAPE_GREEN;
