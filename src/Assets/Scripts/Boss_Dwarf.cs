@@ -146,15 +146,15 @@ public class BossDwarf : MonoBehaviour
         {
             speed = -2.5f;
         }
-        Vector2 movePlayer = new Vector2(speed, GetComponent<Rigidbody2D>().velocity.y);
-        GetComponent<Rigidbody2D>().velocity = movePlayer;
+        Vector2 movement = new Vector2(speed, GetComponent<Rigidbody2D>().velocity.y);
+        GetComponent<Rigidbody2D>().velocity = movement;
     }
 
     void StopWalking()
     {
         isWalking = false;
-        Vector2 movePlayer = new Vector2(0, GetComponent<Rigidbody2D>().velocity.y);
-        GetComponent<Rigidbody2D>().velocity = movePlayer;
+        Vector2 movement = new Vector2(0, GetComponent<Rigidbody2D>().velocity.y);
+        GetComponent<Rigidbody2D>().velocity = movement;
     }
 
     public void doPresentation()
