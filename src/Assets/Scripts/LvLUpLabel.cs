@@ -13,8 +13,8 @@ public class LvLUpLabel: MonoBehaviour {
 
 	void Start ()
 	{
-		GameObject theArcher = GameObject.FindWithTag ("Hero");
-		hero = theArcher.GetComponent<Hero> ();
+		GameObject heroGO = GameObject.FindWithTag ("Hero");
+		hero = heroGO.GetComponent<Hero> ();
 	}
 
     IEnumerator KillOnAnimationEnd()

@@ -11,8 +11,8 @@ public class LvLUpParticles : MonoBehaviour {
 	// Use this for initialization
 	void Start ()
 	{
-		GameObject theArcher = GameObject.FindWithTag ("Hero");
-		hero = theArcher.GetComponent<Hero> ();
+		GameObject heroGO = GameObject.FindWithTag ("Hero");
+		hero = heroGO.GetComponent<Hero> ();
 	}
 	
 	IEnumerator KillOnAnimationEnd()
