@@ -135,10 +135,10 @@ public class LocalizationMainMenu : MonoBehaviour {
     }
 
     public void setSubTitleLang (int _mode) {
-        if(_mode == 1) { // GameMode
+        if(_mode == TitleLang.GameMode) { // GameMode
             subTitlePanel.text = languageManager.GetTextValue("MM.Main.SubTitleGameMode");
         }
-        else if (_mode == 2) { // Sub Title Vault
+        else if (_mode == TitleLang.Vault) { // Sub Title Vault
             subTitleVaultPanel.text = languageManager.GetTextValue("MM.Main.SubTitleVault");
         }
     }
