@@ -610,16 +610,16 @@ public class IngameShop : MonoBehaviour {
 		//C+ Cape
 
 		else if(itemString.Equals("ItemC1_Name")){ 
-			ArcherCapes.archerCapes.setActiveCape(1);
+			ArcherCapes.archerCapes.setActiveCape(WarcherGame.CAPE_RED);
 			currentUpgradeLevel_3 = 2;
 			WarcherGame.currentCapeId = WarcherGame.CAPE_RED;
 		} else if(itemString.Equals("ItemC2_Name")){ 
-			ArcherCapes.archerCapes.setActiveCape(2);
+			ArcherCapes.archerCapes.setActiveCape(WarcherGame.CAPE_YELLOW);
 			LuckManager.Instance.setLuck(50);
 			currentUpgradeLevel_3 = 3;
 			WarcherGame.currentCapeId = WarcherGame.CAPE_YELLOW;
 		} else if(itemString.Equals("ItemC3_Name")){ //11	
-			ArcherCapes.archerCapes.setActiveCape(3);
+			ArcherCapes.archerCapes.setActiveCape(WarcherGame.CAPE_GREEN);
 			currentUpgradeLevel_3 = 3;
 			LuckManager.Instance.setLuck(70);
 			WarcherGame.currentCapeId = WarcherGame.CAPE_GREEN;
@@ -790,7 +790,7 @@ public class IngameShop : MonoBehaviour {
 	public void ShowIngameShop(){
 		MusicManager.musicMngr.playShopSong();
 
-		LevelManager.Instance.setCurrentMenu(3);
+		LevelManager.Instance.setCurrentMenu(LevelManager.SHOP_MENU);
 		
 		if (WarcherGame.currentControlType == WarcherGame.BUTTON_CONTROL) {
 			ButtonControl.Instance.activateButtonControl(false);
@@ -805,7 +805,7 @@ public class IngameShop : MonoBehaviour {
 		checkPotionLock ();
 		checkMaxItems ();
 		setStartItem ();
-		IngameBackSys.Instance.addMenu(10);
+		IngameBackSys.Instance.addMenu(IngameBackSys.SHOP);
 	}
 
 	public void setStartItem() {
@@ -825,7 +825,7 @@ public class IngameShop : MonoBehaviour {
 	}
 	
 	public void CloseIngameShop(){
-		LevelManager.Instance.setCurrentMenu(0);
+		LevelManager.Instance.setCurrentMenu(LevelManager.NO_MENU);
 		MusicManager.musicMngr.stopShopSong();
 		Seller.seller.playExit();
 		IngameShopCanvas.enabled = false;
@@ -850,7 +850,7 @@ public class IngameShop : MonoBehaviour {
 		XmlNodeList upgradeNodeList = document.GetElementsByTagName("Upgrade");
 		
 		foreach (XmlNode node in upgradeNodeList){
-			XmlNodeList childnode = (node as XmlNode).ChildNodes;
+			XmlNodeList childnode = node.ChildNodes;
 			
 			obj = new Dictionary<string, string>();
 			foreach (XmlNode innode in childnode){

@@ -85,7 +85,7 @@ public class CharacterSelection : MonoBehaviour {
         {
             unlocksChecked = true;
             //select archer
-            selectCharacter(1);
+            selectCharacter(WarcherGame.ARCHER);
 
             //check mage lock status
             if (!Unlockables.Instance.checkLockStatus("Wizard"))
@@ -175,7 +175,7 @@ public class CharacterSelection : MonoBehaviour {
         //set character sel
         switch (_hero)
         {
-            case 1:
+            case WarcherGame.ARCHER:
                 //select archer
                 WarcherGame.characterSelected = WarcherGame.ARCHER;
                 cursor.transform.localPosition = item1.transform.localPosition;
@@ -184,7 +184,7 @@ public class CharacterSelection : MonoBehaviour {
                 //play animation
                 archer.GetComponent<Animator>().Play("selected");
                 break;
-            case 2:
+            case WarcherGame.WIZARD:
                 //select mage
                 WarcherGame.characterSelected = WarcherGame.WIZARD;
                 cursor.transform.localPosition = item2.transform.localPosition;
@@ -200,7 +200,7 @@ public class CharacterSelection : MonoBehaviour {
                     mage.GetComponent<Animator>().Play("lock");
                 }
                 break;
-            case 3:
+            case WarcherGame.KNIGHT:
                 //select knight
 				WarcherGame.characterSelected = WarcherGame.KNIGHT;
                 cursor.transform.localPosition = item3.transform.localPosition;
@@ -250,7 +250,7 @@ public class CharacterSelection : MonoBehaviour {
     public void startGame()
     {
         backCanvas.enabled = false;
-        StartCoroutine(loadLevel("Level"));
+        StartCoroutine(loadLevel(GameScenes.INGAME_S));
         //hide market popup
         marketPopup.SetActive(false);
         if (DataManager.Instance.getData(DataManager.DONT_SHOW_RATE) == 1)
@@ -280,13 +280,13 @@ public class CharacterSelection : MonoBehaviour {
     {
         switch (_character)
         {
-            case 1:
+            case WarcherGame.ARCHER:
                 LocalizationSelect.Instance.setLanguageArcher();
                 break;
-            case 2:
+            case WarcherGame.WIZARD:
                 LocalizationSelect.Instance.setLanguageWizard();
                 break;
-            case 3:
+            case WarcherGame.KNIGHT:
                 LocalizationSelect.Instance.setLanguageKnight();
                 break;
         }
@@ -296,7 +296,7 @@ public class CharacterSelection : MonoBehaviour {
     public void back()
     {
         WarcherGame.showAnimIntro = false;
-        StartCoroutine(loadLevel("MenuScene"));
+        StartCoroutine(loadLevel(GameScenes.MAIN_MENU_S));
     }
 
     //click delayed by past func
@@ -317,7 +317,7 @@ public class CharacterSelection : MonoBehaviour {
     {
         if (levelSelSlider.value <= 0)
         {
-            WarcherGame.currentLevel = 1;
+            WarcherGame.currentLevel = WarcherGame.LEVEL_1;
         }
         else
         {

@@ -124,7 +124,7 @@ public class Coronya : MonoBehaviour {
 		hero = h.GetComponent<Hero>();
 
 		// Instantiate magic door
-		magicDoor = Instantiate(magicDoorObj) as Transform;
+		magicDoor = Instantiate(magicDoorObj);
 		magicDoor.gameObject.SetActive(false);
 
 		ht.Add("x", hero.transform.position.x);
@@ -402,7 +402,7 @@ public class Coronya : MonoBehaviour {
 		}
 
 		// Si estoy en el tutorial
-		if (DataManager.Instance.getTutorialState() == 0 || WarcherGame.currentLevel > 1) {	// Modificado para que no presentara en caso de haber  completado el juego
+		if (DataManager.Instance.getTutorialState() == 0 || WarcherGame.currentLevel > WarcherGame.LEVEL_1) {	// Modificado para que no presentara en caso de haber  completado el juego
 			return;
 		}
 		
@@ -638,7 +638,7 @@ public class Coronya : MonoBehaviour {
 		LevelManager.Instance.isGameCompleted = true;
 		showTxtGlobe(false);
 		myAnimator.Play("CoronyaFlying");
-		magicDoorOtylea = Instantiate(magicDoorObj) as Transform;
+		magicDoorOtylea = Instantiate(magicDoorObj);
 		magicDoorOtylea.transform.position = new Vector3(BossOtylea.Instance.transform.position.x, BossOtylea.Instance.transform.position.y, BossOtylea.Instance.transform.position.z + 0.5f);
 		magicDoorOtylea.GetComponent<Animator>().Play("MagicDoorClose");
 		leaveLevel();
@@ -692,9 +692,9 @@ public class Coronya : MonoBehaviour {
 		string lang;
 
 		if (WarcherGame.currentLanguage == WarcherGame.ENGLISH)
-			lang = "en-US";
+			lang = LocalizationManager.english;
 		else
-			lang = "es";
+			lang = LocalizationManager.spanish;
 
 		languageManager = LanguageManager.Instance;		
 		languageManager.ChangeLanguage(lang);

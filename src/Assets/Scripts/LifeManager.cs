@@ -30,7 +30,7 @@ public class LifeManager : MonoBehaviour
 	public Toggle LifeToggle10;
 
 	private int lifesOn = 0;
-	private int initLevel = 1;
+	private int initLevel = WarcherGame.LEVEL_1;
 
 	public void getReady()
 	{
@@ -117,13 +117,13 @@ public class LifeManager : MonoBehaviour
 
 		switch (_heroType)
 		{
-			case 1: //Archer
+			case WarcherGame.ARCHER: //Archer
 				setForArcher();
 				break;
-			case 2: //Mague
+			case WarcherGame.WIZARD: //Mague
 				setForMague();
 				break;
-			case 3: //Knight
+			case WarcherGame.KNIGHT: //Knight
 				setForKnight();
 				break;
 		}
